@@ -1,0 +1,8 @@
+namespace DevExpress.XtraPrinting {
+	public enum TextAlignment {
+		TopLeft, TopCenter, TopRight,
+		MiddleLeft, MiddleCenter, MiddleRight,
+		BottomLeft, BottomCenter, BottomRight
+	}
+	public enum VerticalContentSplitting { Smart }
+}
