@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Threading;
 using PHP.Core;
 using Dynamic = PHP.Dynamic.PHPEditPHPLibrary;
 using WaterProof.Tools;

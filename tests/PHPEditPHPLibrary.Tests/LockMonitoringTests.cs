@@ -1,3 +1,4 @@
+using System;
 using System.Threading;
 using Dynamic = PHP.Dynamic.PHPEditPHPLibrary;
 using PHP.Library;
@@ -42,12 +43,18 @@ namespace PHPEditPHPLibrary.Tests {
             object theirs = new object();
             ManualResetEvent locked = new ManualResetEvent(false);
             ManualResetEvent ended = new ManualResetEvent(false);
+            Exception error = null;
             Thread other = new Thread(() => {
-                PHPFunctions.StartLockMonitoring();
-                Call(Dynamic.@lock, theirs);
-                locked.Set();
-                ended.WaitOne();
-                PHPFunctions.EndLockMonitoring();
+                try {
+                    PHPFunctions.StartLockMonitoring();
+                    Call(Dynamic.@lock, theirs);
+                    locked.Set();
+                    ended.WaitOne();
+                    PHPFunctions.EndLockMonitoring();
+                } catch (Exception e) {
+                    error = e;
+                    locked.Set();
+                }
             });
 
             PHPFunctions.StartLockMonitoring();
@@ -59,6 +66,7 @@ namespace PHPEditPHPLibrary.Tests {
             Assert.False(IsFree(theirs));
             ended.Set();
             other.Join();
+            Assert.Null(error);
             Assert.True(IsFree(theirs));
         }
     }

@@ -18,9 +18,18 @@ namespace PHPEditPHPLibrary.Tests {
 
         public static bool OnOtherThread(Func<bool> test) {
             bool result = false;
-            Thread thread = new Thread(() => result = test());
+            Exception error = null;
+            Thread thread = new Thread(() => {
+                try {
+                    result = test();
+                } catch (Exception e) {
+                    error = e;
+                }
+            });
             thread.Start();
             thread.Join();
+            if (error != null)
+                throw new Exception("Failed on another thread.", error);
             return result;
         }
 
