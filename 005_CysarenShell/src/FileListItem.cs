@@ -51,7 +51,7 @@ namespace Cysaren.Shell
 				}
 
 				// ImageIndex isn't part of SubItems
-				ImageIndex = shellBrowser.IsFolder ? SystemImageListHelper.GetFolderIconNumber(false, (fileList.View == View.Details || fileList.View == View.List) ? SystemImageListSize.SmallIcons16 : SystemImageListSize.LargeIcons32) : SystemImageListHelper.GetFileDefaultIconNumber();
+				ImageIndex = shellBrowser.IsFolder ? SystemImageListHelper.GetFolderIconNumber(false, (fileList.View == View.Details || fileList.View == View.List) ? SystemImageListSize.SmallIcons : SystemImageListSize.LargeIcons) : SystemImageListHelper.GetFileDefaultIconNumber();
 				if (fileList != null && fileList.ShowOverlayIcons) OverlayImage = shellBrowser.GetOverlayIndex();
 			}
 			ColumnInfoAvailable = true;
@@ -291,7 +291,7 @@ namespace Cysaren.Shell
 		}
 
 		/// <summary>
-		/// This method is the callback provided to the FolderUtils, it is being called asynchronously.
+		/// This method is the callback provided to PathCollection.GetFolderSize, which calls it before it returns.
 		/// </summary>
 		internal void FolderSizeCallBack(string p_Path, long p_Foldersize, int p_Filecount, int p_Foldercount, object p_State)
 		{

@@ -1747,7 +1747,8 @@ namespace Cysaren.Shell {
 
 				try {
 					IShellItemNative ppsi = null;
-					int lResult = VistaControl.SHCreateItemFromParsingName( this.AbsoluteItemIdList.Path, IntPtr.Zero, ShellApi.IID_IShellItem, out ppsi );
+					VistaControl.SHCreateItemFromParsingName( this.AbsoluteItemIdList.Path, IntPtr.Zero, ShellApi.IID_IShellItem, out ppsi );
+					int lResult;
 
 					Debug.WriteLine("Successfully obtained an ishellItem interface...");
 

@@ -539,3 +539,31 @@ namespace Cysaren.Shell
         }
     }
 }
+namespace Cysaren.Shell
+{
+    /// <summary>
+    /// The ChangeNotificationEventArgs of an event together with the item id lists it concerns.
+    /// </summary>
+    internal class ChangeNotificationPidlEventArgs : ChangeNotificationEventArgs
+    {
+        private readonly ItemIdList mPidl1;
+        private readonly ItemIdList mPidl2;
+
+        public ChangeNotificationPidlEventArgs(NotificationEvents aEvent, ItemIdList aPidl1, ItemIdList aPidl2)
+            : base(aEvent, aPidl1 == null ? "" : aPidl1.Path, aPidl2 == null ? "" : aPidl2.Path)
+        {
+            mPidl1 = aPidl1;
+            mPidl2 = aPidl2;
+        }
+
+        public ItemIdList Pidl1
+        {
+            get { return mPidl1; }
+        }
+
+        public ItemIdList Pidl2
+        {
+            get { return mPidl2; }
+        }
+    }
+}

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
+using System.Text;
 using DragEventArgs = System.Windows.Forms.DragEventArgs;
 using Message = System.Windows.Forms.Message;
 using DWORD = System.IntPtr;
@@ -837,5 +838,340 @@ namespace Cysaren.Shell
         Templates = 0x00015,
         Windows = 0x00024,
         Unknown = 0xFFFF,
+    }
+}
+
+namespace Cysaren.Shell
+{
+    [Flags]
+    enum SHCONTF : int
+    {
+        SHCONTF_FOLDERS = 0x0020,
+        SHCONTF_NONFOLDERS = 0x0040,
+        SHCONTF_INCLUDEHIDDEN = 0x0080,
+    }
+
+    [Flags]
+    enum SHCOLSTATE : int
+    {
+        SHCOLSTATE_ONBYDEFAULT = 0x0010,
+        SHCOLSTATE_HIDDEN = 0x0100,
+    }
+
+    [Flags]
+    enum SHGFI : int
+    {
+        SHGFI_LARGEICON = 0x0000,
+        SHGFI_SMALLICON = 0x0001,
+        SHGFI_OPENICON = 0x0002,
+        SHGFI_PIDL = 0x0008,
+        SHGFI_USEFILEATTRIBUTES = 0x0010,
+        SHGFI_DISPLAYNAME = 0x0200,
+        SHGFI_SYSICONINDEX = 0x4000,
+    }
+
+    /// <summary>
+    /// szDisplayName and szTypeName are fixed Unicode buffers, so the struct is passed to
+    /// SHGetFileInfoW.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    struct SHFILEINFO
+    {
+        public IntPtr hIcon;
+        public int iIcon;
+        public uint dwAttributes;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
+        public string szDisplayName;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
+        public string szTypeName;
+    }
+
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    struct WIN32_FIND_DATA
+    {
+        public uint dwFileAttributes;
+        public System.Runtime.InteropServices.ComTypes.FILETIME ftCreationTime;
+        public System.Runtime.InteropServices.ComTypes.FILETIME ftLastAccessTime;
+        public System.Runtime.InteropServices.ComTypes.FILETIME ftLastWriteTime;
+        public uint nFileSizeHigh;
+        public uint nFileSizeLow;
+        public uint dwReserved0;
+        public uint dwReserved1;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
+        public string cFileName;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 14)]
+        public string cAlternateFileName;
+    }
+
+    [Flags]
+    enum CMF : int
+    {
+        CMF_DEFAULTONLY = 0x0001,
+        CMF_EXPLORE = 0x0004,
+        CMF_CANRENAME = 0x0010,
+        CMF_EXTENDEDVERBS = 0x0100,
+    }
+
+    /// <summary>
+    /// The callers assign ints to lpVerb and hIcon. In a 64-bit process the padding before the
+    /// next pointer keeps every later field at its native offset.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    struct CMINVOKECOMMANDINFO
+    {
+        public int cbSize;
+        public int fMask;
+        public IntPtr hwnd;
+        public int lpVerb;
+        public string lpParameters;
+        public string lpDirectory;
+        public int nShow;
+        public int dwHotKey;
+        public int hIcon;
+    }
+
+    enum GCS : int
+    {
+        GCS_VERBW = 0x0004,
+    }
+
+    enum EIEIPRIORITY : int
+    {
+        IEI_PRIORITY_MIN = 0,
+        IEI_PRIORITY_MAX = 0x7FFFFFFF,
+    }
+
+    [Flags]
+    enum EIEIFLAG : int
+    {
+        IEIFLAG_SCREEN = 0x0020,
+        IEIFLAG_QUALITY = 0x0200,
+    }
+
+    /// <summary>
+    /// The event bits are those of NotificationEvents, which is cast to this type.
+    /// </summary>
+    [Flags]
+    enum SHCNE : int
+    {
+        SHCNE_ALLEVENTS = 0x7FFFFFFF,
+    }
+
+    enum SHCNF : int
+    {
+        SHCNF_PATHW = 0x0005,
+    }
+
+    [StructLayout(LayoutKind.Sequential)]
+    struct SHChangeNotifyEntry
+    {
+        public IntPtr pIdl;
+        [MarshalAs(UnmanagedType.Bool)]
+        public bool Recursively;
+    }
+
+    /// <summary>
+    /// HDI_* values go into mask and HDF_* values into fmt.
+    /// </summary>
+    [Flags]
+    enum HDIFLAGS : int
+    {
+        HDI_FORMAT = 0x0004,
+        HDF_SORTDOWN = 0x0200,
+        HDF_SORTUP = 0x0400,
+        HDF_BITMAP_ON_RIGHT = 0x1000,
+    }
+
+    [StructLayout(LayoutKind.Sequential)]
+    struct HDITEM
+    {
+        public HDIFLAGS mask;
+        public int cxy;
+        public IntPtr pszText;
+        public IntPtr hbm;
+        public int cchTextMax;
+        public HDIFLAGS fmt;
+        public IntPtr lParam;
+        public int iImage;
+        public int iOrder;
+        public uint type;
+        public IntPtr pvFilter;
+        public uint state;
+    }
+
+    enum HDM : int
+    {
+        HDM_FIRST = 0x1200,
+        HDM_GETITEM = HDM_FIRST + 11,
+        HDM_SETITEM = HDM_FIRST + 12,
+    }
+
+    [Flags]
+    enum ErrorModes : int
+    {
+        FailCriticalErrors = 0x0001,
+    }
+
+    [ComImport]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [Guid("000214E6-0000-0000-C000-000000000046")]
+    interface IShellFolder
+    {
+        [PreserveSig()]
+        int ParseDisplayName(IntPtr hwnd, IntPtr pbc, [MarshalAs(UnmanagedType.LPWStr)] string pszDisplayName,
+            out uint pchEaten, out IntPtr ppidl, ref SFGAOF pdwAttributes);
+
+        [PreserveSig()]
+        int EnumObjects(IntPtr hwnd, SHCONTF grfFlags, out IEnumIDList ppenumIDList);
+
+        [PreserveSig()]
+        int BindToObject(IntPtr pidl, IntPtr pbc, [MarshalAs(UnmanagedType.LPStruct)] Guid riid, out IShellFolder ppv);
+
+        [PreserveSig()]
+        int BindToStorage(IntPtr pidl, IntPtr pbc, [MarshalAs(UnmanagedType.LPStruct)] Guid riid, out IntPtr ppv);
+
+        [PreserveSig()]
+        int CompareIDs(int lParam, IntPtr pidl1, IntPtr pidl2);
+
+        [PreserveSig()]
+        int CreateViewObject(IntPtr hwndOwner, [MarshalAs(UnmanagedType.LPStruct)] Guid riid, out IntPtr ppv);
+
+        [PreserveSig()]
+        int GetAttributesOf(int cidl, ref IntPtr apidl, ref SFGAOF rgfInOut);
+
+        [PreserveSig()]
+        int GetUIObjectOf(IntPtr hwndOwner, int cidl, [In, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] IntPtr[] apidl,
+            ref Guid riid, int rgfReserved, [MarshalAs(UnmanagedType.Interface)] out object ppv);
+
+        [PreserveSig()]
+        int GetDisplayNameOf(IntPtr pidl, SHGNO uFlags, out STRRET pName);
+
+        [PreserveSig()]
+        int SetNameOf(IntPtr hwnd, IntPtr pidl, [MarshalAs(UnmanagedType.LPWStr)] string pszName, SHGNO uFlags, out IntPtr ppidlOut);
+    }
+
+    /// <summary>
+    /// Only the first slot, Next, is declared; the later slots are never called.
+    /// </summary>
+    [ComImport]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [Guid("000214F2-0000-0000-C000-000000000046")]
+    interface IEnumIDList
+    {
+        [PreserveSig()]
+        int Next(int celt, out IntPtr rgelt, out ulong pceltFetched);
+    }
+
+    [ComImport]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [Guid("000214E4-0000-0000-C000-000000000046")]
+    interface IContextMenu
+    {
+        [PreserveSig()]
+        int QueryContextMenu(IntPtr hmenu, int iMenu, int idCmdFirst, int idCmdLast, CMF uFlags);
+
+        [PreserveSig()]
+        int InvokeCommand(ref CMINVOKECOMMANDINFO pici);
+
+        [PreserveSig()]
+        int GetCommandString(int idCmd, GCS uType, int pReserved, [MarshalAs(UnmanagedType.LPWStr)] StringBuilder pszName, int cchMax);
+    }
+
+    /// <summary>
+    /// COM interop does not carry the base interface's slots over, so the three IContextMenu
+    /// methods are declared again in front of HandleMenuMsg.
+    /// </summary>
+    [ComImport]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [Guid("000214F4-0000-0000-C000-000000000046")]
+    interface IContextMenu2 : IContextMenu
+    {
+        [PreserveSig()]
+        new int QueryContextMenu(IntPtr hmenu, int iMenu, int idCmdFirst, int idCmdLast, CMF uFlags);
+
+        [PreserveSig()]
+        new int InvokeCommand(ref CMINVOKECOMMANDINFO pici);
+
+        [PreserveSig()]
+        new int GetCommandString(int idCmd, GCS uType, int pReserved, [MarshalAs(UnmanagedType.LPWStr)] StringBuilder pszName, int cchMax);
+
+        [PreserveSig()]
+        int HandleMenuMsg(int uMsg, int wParam, int lParam);
+    }
+
+    [ComImport]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [Guid("BB2E617C-0920-11D1-9A0B-00C04FC2D6C1")]
+    interface IExtractImage
+    {
+        [PreserveSig()]
+        int GetLocation([MarshalAs(UnmanagedType.LPWStr)] StringBuilder pszPathBuffer, int cch, ref int pdwPriority,
+            ref SIZE prgSize, int dwRecClrDepth, ref int pdwFlags);
+
+        [PreserveSig()]
+        int Extract(out IntPtr phBmpThumbnail);
+    }
+
+    [ComImport]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [Guid("E357FCCD-A995-4576-B01F-234630154E96")]
+    interface IThumbnailProvider
+    {
+        [PreserveSig()]
+        int GetThumbnail(uint cx, out IntPtr phbmp, out WTS_ALPHATYPE pdwAlpha);
+    }
+
+    /// <summary>
+    /// The tip is allocated by the shell with CoTaskMemAlloc, which the marshaller frees.
+    /// </summary>
+    [ComImport]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [Guid("00021500-0000-0000-C000-000000000046")]
+    interface IQueryInfo
+    {
+        [PreserveSig()]
+        int GetInfoTip(int dwFlags, [MarshalAs(UnmanagedType.LPWStr)] ref string ppwszTip);
+
+        [PreserveSig()]
+        int GetInfoFlags(out int pdwFlags);
+    }
+
+    /// <summary>
+    /// The OLE IDropTarget of a shell object, named apart from the Windows Forms interface.
+    /// </summary>
+    [ComImport]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [Guid("00000122-0000-0000-C000-000000000046")]
+    interface IOleDropTarget
+    {
+        [PreserveSig()]
+        int DragEnter(System.Runtime.InteropServices.ComTypes.IDataObject pDataObj, int grfKeyState, POINTL pt, ref int pdwEffect);
+
+        [PreserveSig()]
+        int DragOver(int grfKeyState, POINTL pt, ref int pdwEffect);
+
+        [PreserveSig()]
+        int DragLeave();
+
+        [PreserveSig()]
+        int Drop(System.Runtime.InteropServices.ComTypes.IDataObject pDataObj, int grfKeyState, POINTL pt, ref int pdwEffect);
+    }
+
+    /// <summary>
+    /// Only the first slot, GetPath, is declared; the later slots are never called.
+    /// </summary>
+    [ComImport]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [Guid("000214F9-0000-0000-C000-000000000046")]
+    interface IShellLinkW
+    {
+        [PreserveSig()]
+        int GetPath([MarshalAs(UnmanagedType.LPWStr)] StringBuilder pszFile, int cch, out WIN32_FIND_DATA pfd, int fFlags);
+    }
+
+    [ComImport]
+    [Guid("00021401-0000-0000-C000-000000000046")]
+    class ShellLink
+    {
     }
 }
