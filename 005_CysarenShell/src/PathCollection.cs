@@ -144,9 +144,12 @@ namespace Cysaren.Shell
             return end < 0 ? server : server.Substring(0, end);
         }
 
+        /// <summary>
+        /// A trailing "*" stands for the folder itself, as in "C:\A\*".
+        /// </summary>
         public static bool FileOrFolderExists(string p_Path)
         {
-            return File.Exists(p_Path) || Directory.Exists(p_Path);
+            return File.Exists(p_Path) || (p_Path != null && Directory.Exists(p_Path.TrimEnd('*')));
         }
 
         /// <summary>
@@ -172,8 +175,8 @@ namespace Cysaren.Shell
 
         /// <summary>
         /// Sums the files below a folder, in all its subfolders, and reports the size, the number
-        /// of files and the number of subfolders, the folder itself not counted, to the callback
-        /// before it returns.
+        /// of files and the number of folders, the folder itself counted, to the callback before it
+        /// returns.
         /// </summary>
         public static void GetFolderSize(string p_Path, GetFolderSizeCallback p_Callback, object p_State)
         {
@@ -184,16 +187,13 @@ namespace Cysaren.Shell
             while (folders.Count > 0)
             {
                 string folder = folders.Pop();
+                folderCount++;
                 foreach (string file in Directory.GetFiles(folder))
                 {
                     size += new FileInfo(file).Length;
                     fileCount++;
                 }
-                foreach (string subFolder in Directory.GetDirectories(folder))
-                {
-                    folderCount++;
-                    folders.Push(subFolder);
-                }
+                foreach (string subFolder in Directory.GetDirectories(folder)) folders.Push(subFolder);
             }
             p_Callback(p_Path, size, fileCount, folderCount, p_State);
         }
