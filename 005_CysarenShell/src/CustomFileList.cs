@@ -98,13 +98,7 @@ namespace Cysaren.Shell
         public ShellControlConnector ShellControlConnector
         {
             get { return m_ShellControlConnector; }
-            set
-            {
-                if (DesignMode && ShellBrowser.DesignTimeUsageDenied(DesignMode)) return;
-                if (m_ShellControlConnector != null) m_ShellControlConnector.DeregisterShellControl(this);
-                m_ShellControlConnector = value;
-                if (m_ShellControlConnector != null) m_ShellControlConnector.RegisterShellControl(this);
-            }
+            set { m_ShellControlConnector = ShellControlConnector.Reconnect(this, m_ShellControlConnector, value, DesignMode); }
         }
 
         [DefaultValue(false), Category("ShellBrowser"), Description("If set to true, a path may be listed more than once.")]

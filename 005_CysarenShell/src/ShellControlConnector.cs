@@ -89,6 +89,21 @@ namespace Cysaren.Shell
     }
 
     /// <summary>
+    /// Moves a control from one connector to another and returns the connector it is registered
+    /// with now. At design time without a development licence the control keeps its connector.
+    /// </summary>
+    internal static ShellControlConnector Reconnect(IShellControl p_Control, ShellControlConnector p_From, ShellControlConnector p_To, bool p_DesignMode)
+    {
+      if (p_DesignMode && new ShellBrowser().DesignTimeUsageDenied(p_DesignMode))
+        return p_From;
+      if (p_From != null)
+        p_From.DeregisterShellControl(p_Control);
+      if (p_To != null)
+        p_To.RegisterShellControl(p_Control);
+      return p_To;
+    }
+
+    /// <summary>
     /// Public method to deregister a <see cref="IShellControl"/> from the connector.
     /// </summary>
     /// <param name="aControl"></param>

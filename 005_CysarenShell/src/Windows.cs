@@ -528,7 +528,7 @@ namespace Cysaren.Shell
     [ComImport]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("93F2F68C-1D1B-11D3-A30E-00C04F79ABD1")]
-    interface IShellFolder2
+    interface IShellFolder2 : IShellFolder
     {
 
         // Translates a file object's or folder's display name into an item 

@@ -22,14 +22,14 @@ namespace Cysaren.Shell.Tests
 
         string[] Search(params string[] paths)
         {
-            return Search(m_List, paths);
+            return Search(m_List, false, paths);
         }
 
         /// <summary>
         /// Searches as on the UI thread of a program: the worker's events arrive through the
         /// Windows Forms message loop, which runs until the search completes.
         /// </summary>
-        string[] Search(FileList list, params string[] paths)
+        string[] Search(FileList list, bool estimate, params string[] paths)
         {
             SynchronizationContext previous = SynchronizationContext.Current;
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
@@ -37,7 +37,7 @@ namespace Cysaren.Shell.Tests
             {
                 bool done = false;
                 list.SearchCompleted += (sender, e) => { m_Completed = e; done = true; };
-                list.Search(paths);
+                list.Search(paths, estimate);
                 Stopwatch watch = Stopwatch.StartNew();
                 while (!done && watch.Elapsed < TimeSpan.FromSeconds(20))
                 {
@@ -126,7 +126,7 @@ namespace Cysaren.Shell.Tests
             using (FileList list = new FileList())
             {
                 list.SearchFileMatches += (sender, e) => { throw new IOException("unreadable"); };
-                Assert.Empty(Search(list, m_Tree.Root));
+                Assert.Empty(Search(list, false, m_Tree.Root));
                 Assert.IsType<IOException>(m_Completed.Error);
             }
         }
@@ -137,6 +137,16 @@ namespace Cysaren.Shell.Tests
             m_List.SearchFileMatches += (sender, e) => m_List.SearchCancel();
             Assert.Empty(Search(m_Tree.Root));
             Assert.True(m_Completed.Cancelled);
+        }
+
+        [Fact]
+        public void AnEstimatedSearchReportsThePercentageDone()
+        {
+            var percentages = new System.Collections.Generic.List<int>();
+            m_List.SearchProgressChanged += (sender, e) => percentages.Add(e.PercentageEstimated);
+            Search(m_List, true, m_Tree.Root);
+
+            Assert.Equal(new[] { 50, 100, 100 }, percentages);
         }
 
         [Fact]
