@@ -84,6 +84,19 @@ namespace Cysaren.Shell.Tests
         }
 
         [Fact]
+        public void TheNotifierDropsTheWholeNamespaceEntryOnceADirectoryJoins()
+        {
+            using (ShellChangeNotifier notifier = new ShellChangeNotifier())
+            {
+                notifier.Directories.Add("");
+                notifier.Directories.Add(S + "data");
+                Assert.Equal(1, notifier.Directories.Count);
+                Assert.Equal(S + "data", notifier.Directories[0]);
+                Assert.False(notifier.Enabled);
+            }
+        }
+
+        [Fact]
         public void FolderSizeCountsTheFilesAndFoldersBelow()
         {
             using (FolderTree tree = new FolderTree("a=5", "sub/", "sub/b=7", "sub/deeper/", "empty/"))
