@@ -37,7 +37,7 @@ internal static partial class Block
 
         var block = new BlockLayout
         {
-            Isa = NativeMethods.objc_lookUpClass("__NSStackBlock"),
+            Isa = NativeMethods.PointerToStackBlockClass.Value,
             Flags = BlockFlags.HasCopyDispose | BlockFlags.HasDescriptor,
             Reserved = 0,
             Invoke = thunkFunction,

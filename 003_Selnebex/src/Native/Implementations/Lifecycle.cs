@@ -1,4 +1,5 @@
 using System.Collections.Concurrent;
+using System.Runtime.InteropServices;
 using Selnebex.Native.ICalls.Runtime;
 using Selnebex.Native.LibFfi;
 
@@ -38,5 +39,46 @@ internal static class Lifecycle
         var osDeallocImp = NativeMethods.method_getImplementation(osDeallocMethod);
         // Use "v@:" encoding (void return)
         NativeMethods.class_addMethod(osObjectClass, deallocSelector, osDeallocImp, "v@:");
+    }
+
+    /// <summary>
+    /// Gives the class DeallocInterceptor as dealloc and keeps the implementation it had (its
+    /// own exported managed dealloc, or the inherited one) in _implementations.
+    /// </summary>
+    internal static unsafe void IntercepDeallocFor(nint cls, string name)
+    {
+        var deallocSelector = DeallocSelector.Value;
+        if (name == "NSObject")
+        {
+            PreserveNativeOsObjectDealloc(cls, deallocSelector);
+        }
+
+        var method = NativeMethods.class_getInstanceMethod(cls, deallocSelector);
+        _implementations[cls] = NativeMethods.method_getImplementation(method);
+        // Added when inherited; replaced in place only when the class has a dealloc of its own, since
+        // the GNU runtime's class_replaceMethod would change the inherited method of the superclass.
+        var interceptor = (nint)(delegate* unmanaged<nint, nint, void>)&DeallocInterceptor;
+        if (!NativeMethods.class_addMethod(cls, deallocSelector, interceptor, "v@:"))
+        {
+            NativeMethods.method_setImplementation(method, interceptor);
+        }
+    }
+
+    /// <summary>
+    /// Runs the kept dealloc of the nearest intercepted class of the object, then drops its wrapper
+    /// from the cache so the garbage collector can take it.
+    /// </summary>
+    [UnmanagedCallersOnly]
+    private static unsafe void DeallocInterceptor(nint self, nint selector)
+    {
+        var cls = NativeMethods.object_getClass(self);
+        nint implementation;
+        while (!_implementations.TryGetValue(cls, out implementation))
+        {
+            cls = NativeMethods.class_getSuperclass(cls);
+        }
+
+        ((delegate* unmanaged<nint, nint, void>)implementation)(self, selector);
+        Cache.RemoveInstance(self);
     }
 }

@@ -24,9 +24,10 @@ internal static class Selnebex
             Logger.Debug("General", $"Loading framework '{framework}'");
         }
 
-        // The framework name is used both as the bundle directory and as the binary inside it, so
-        // "Foundation" resolves to /System/Library/Frameworks/Foundation.framework/Foundation.
-        var path = "/System/Library/Frameworks/" + framework + ".framework/" + framework;
+        // On macOS the framework name is used both as the bundle directory and as the binary inside
+        // it, so "Foundation" resolves to /System/Library/Frameworks/Foundation.framework/Foundation;
+        // on Linux Foundation and AppKit resolve to GNUstep Base and GUI.
+        var path = NativeMethods.GetFrameworkPath(framework);
         // Any load failure is logged and swallowed; callers must treat a zero handle as "not
         // loaded" rather than expect an exception.
         try

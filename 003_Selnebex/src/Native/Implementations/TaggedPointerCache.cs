@@ -41,7 +41,7 @@ internal static class TaggedPointerCache
             return 0;
         }
 
-        return (nuint)Marshal.ReadIntPtr(symbol);
+        return (nuint)System.Runtime.InteropServices.Marshal.ReadIntPtr(symbol);
     }
 
     internal static void MapInstance(nint ptr, IManagedWrapper wrapper)

@@ -6,6 +6,7 @@ namespace Selnebex.Native.LibFfi
     internal sealed class Library
     {
         internal const string LIBRARY_NAME = "/usr/lib/libffi.dylib";
+        internal const string LIBRARY_NAME_LINUX = "libffi.so.8";
 
         internal static readonly bool TypeHasLongDoubleSupport = true;
         internal static readonly bool TypeHasComplexSupport = true;
@@ -14,7 +15,7 @@ namespace Selnebex.Native.LibFfi
         /// <summary>
         /// Loaded once, on first access, and shared by every caller.
         /// </summary>
-        internal static readonly Lazy<IntPtr> PointerToLibFFI = new Lazy<IntPtr>(() => NativeLibrary.Load(LIBRARY_NAME));
+        internal static readonly Lazy<IntPtr> PointerToLibFFI = new Lazy<IntPtr>(() => NativeLibrary.Load(OperatingSystem.IsMacOS() ? LIBRARY_NAME : LIBRARY_NAME_LINUX));
         /// <summary>
         /// Reading this forces the library load first, so a missing library throws here instead of
         /// yielding false.
