@@ -1,0 +1,30 @@
+using System;
+using Selnebex;
+
+namespace Selnebex.Foundation
+{
+	/// <summary>
+	/// Defines an Objective-C class binding for NSDictionary
+	/// </summary>
+	[ObjectiveCClass("NSDictionary", IsNative = true)]
+	public class NSDictionary : NSObject
+	{
+		public static readonly Class NSDictionaryClass = Class.Get(typeof(NSDictionary));
+
+		#region Constructors
+
+		public NSDictionary() : base()
+		{
+		}
+
+		public NSDictionary(IntPtr value) : base(value)
+		{
+		}
+
+		protected NSDictionary(string selector, object firstParameter, params object[] otherParameters) : base(selector, firstParameter, otherParameters)
+		{
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,30 @@
+using System;
+using Selnebex;
+
+namespace Selnebex.Foundation
+{
+	/// <summary>
+	/// Defines an Objective-C class binding for NSURLRequest
+	/// </summary>
+	[ObjectiveCClass("NSURLRequest", IsNative = true)]
+	public class NSURLRequest : NSObject
+	{
+		public static readonly Class NSURLRequestClass = Class.Get(typeof(NSURLRequest));
+
+		#region Constructors
+
+		public NSURLRequest() : base()
+		{
+		}
+
+		public NSURLRequest(IntPtr value) : base(value)
+		{
+		}
+
+		protected NSURLRequest(string selector, object firstParameter, params object[] otherParameters) : base(selector, firstParameter, otherParameters)
+		{
+		}
+
+		#endregion
+	}
+}
