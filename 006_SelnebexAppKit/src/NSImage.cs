@@ -1,0 +1,31 @@
+using System;
+using Selnebex;
+using Selnebex.Foundation;
+
+namespace Selnebex.AppKit
+{
+	/// <summary>
+	/// Defines an Objective-C class binding for NSImage
+	/// </summary>
+	[ObjectiveCClass("NSImage", IsNative = true)]
+	public class NSImage : NSObject
+	{
+		public static readonly Class NSImageClass = Class.Get(typeof(NSImage));
+
+		#region Constructors
+
+		public NSImage() : base()
+		{
+		}
+
+		public NSImage(IntPtr value) : base(value)
+		{
+		}
+
+		protected NSImage(string selector, object firstParameter, params object[] otherParameters) : base(selector, firstParameter, otherParameters)
+		{
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,16 @@
+namespace Selnebex.AppKit
+{
+	/// <summary>
+	/// Defines the NSWindowToolbarStyle type.
+	/// </summary>
+	[ObjectiveCUnderlyingType(typeof(int), Is64Bits = false)]
+	[ObjectiveCUnderlyingType(typeof(long), Is64Bits = true)]
+	public enum NSWindowToolbarStyle : long
+	{
+		NSWindowToolbarStyleAutomatic = 0,
+		NSWindowToolbarStyleExpanded = 1,
+		NSWindowToolbarStylePreference = 2,
+		NSWindowToolbarStyleUnified = 3,
+		NSWindowToolbarStyleUnifiedCompact = 4,
+	}
+}
