@@ -26,6 +26,13 @@ namespace Selnebex.AppKit
 		{
 		}
 
+		/// <summary>
+		/// An image around a CGImage, sized as given (a zero size takes the image's own).
+		/// </summary>
+		public NSImage(IntPtr cgImage, NSSize size) : base("initWithCGImage:size:", cgImage, size)
+		{
+		}
+
 		#endregion
 	}
 }

@@ -35,5 +35,17 @@ namespace Selnebex.AppKit
 		}
 
 		#endregion
+
+		#region Instance properties
+
+		public NSWindow Window
+		{
+			get
+			{
+				return this.SendMessage<NSWindow>("window");
+			}
+		}
+
+		#endregion
 	}
 }
