@@ -1,31 +1,51 @@
-using System;
-using Selnebex;
-using Selnebex.Foundation;
-
 namespace Selnebex.AppKit
 {
-	/// <summary>
-	/// Defines an Objective-C class binding for NSColor
-	/// </summary>
-	[ObjectiveCClass("NSColor", IsNative = true)]
-	public class NSColor : NSObject
-	{
-		public static readonly Class NSColorClass = Class.Get(typeof(NSColor));
+    #region Using directives
 
-		#region Constructors
+    using System;
+    using Selnebex;
+    using Selnebex.ApplicationServices;
+    using Selnebex.Foundation;
 
-		public NSColor() : base()
-		{
-		}
+    #endregion
 
-		public NSColor(IntPtr value) : base(value)
-		{
-		}
+    #region NSColor
 
-		protected NSColor(string selector, object firstParameter, params object[] otherParameters) : base(selector, firstParameter, otherParameters)
-		{
-		}
+    /// <summary>
+    /// class NSColor. An object that stores color data.
+    /// </summary>
+    [ObjectiveCClass("NSColor", IsNative = true)]
+    public class NSColor : NSObject
+    {
+        #region Constructors
 
-		#endregion
-	}
+        public NSColor()
+            : base()
+        {
+        }
+
+        public NSColor(IntPtr value)
+            : base(value)
+        {
+        }
+
+        protected NSColor(string selector, object firstParameter, params object[] otherParameters)
+            : base(selector, firstParameter, otherParameters)
+        {
+        }
+
+        #endregion
+
+        #region Instance properties
+
+        #endregion
+
+        #region Class fields
+
+        public static readonly Class NSColorClass = Class.Get(typeof(NSColor));
+
+        #endregion
+    }
+
+    #endregion
 }

@@ -1,31 +1,51 @@
-using System;
-using Selnebex;
-using Selnebex.Foundation;
-
 namespace Selnebex.AppKit
 {
-	/// <summary>
-	/// Defines an Objective-C class binding for NSPasteboard
-	/// </summary>
-	[ObjectiveCClass("NSPasteboard", IsNative = true)]
-	public class NSPasteboard : NSObject
-	{
-		public static readonly Class NSPasteboardClass = Class.Get(typeof(NSPasteboard));
+    #region Using directives
 
-		#region Constructors
+    using System;
+    using Selnebex;
+    using Selnebex.ApplicationServices;
+    using Selnebex.Foundation;
 
-		public NSPasteboard() : base()
-		{
-		}
+    #endregion
 
-		public NSPasteboard(IntPtr value) : base(value)
-		{
-		}
+    #region NSPasteboard
 
-		protected NSPasteboard(string selector, object firstParameter, params object[] otherParameters) : base(selector, firstParameter, otherParameters)
-		{
-		}
+    /// <summary>
+    /// class NSPasteboard. An object that transfers data to and from the pasteboard server.
+    /// </summary>
+    [ObjectiveCClass("NSPasteboard", IsNative = true)]
+    public class NSPasteboard : NSObject
+    {
+        #region Constructors
 
-		#endregion
-	}
+        public NSPasteboard()
+            : base()
+        {
+        }
+
+        public NSPasteboard(IntPtr value)
+            : base(value)
+        {
+        }
+
+        protected NSPasteboard(string selector, object firstParameter, params object[] otherParameters)
+            : base(selector, firstParameter, otherParameters)
+        {
+        }
+
+        #endregion
+
+        #region Instance properties
+
+        #endregion
+
+        #region Class fields
+
+        public static readonly Class NSPasteboardClass = Class.Get(typeof(NSPasteboard));
+
+        #endregion
+    }
+
+    #endregion
 }

@@ -1,31 +1,51 @@
-using System;
-using Selnebex;
-using Selnebex.Foundation;
-
 namespace Selnebex.AppKit
 {
-	/// <summary>
-	/// Defines an Objective-C class binding for NSPrintInfo
-	/// </summary>
-	[ObjectiveCClass("NSPrintInfo", IsNative = true)]
-	public class NSPrintInfo : NSObject
-	{
-		public static readonly Class NSPrintInfoClass = Class.Get(typeof(NSPrintInfo));
+    #region Using directives
 
-		#region Constructors
+    using System;
+    using Selnebex;
+    using Selnebex.ApplicationServices;
+    using Selnebex.Foundation;
 
-		public NSPrintInfo() : base()
-		{
-		}
+    #endregion
 
-		public NSPrintInfo(IntPtr value) : base(value)
-		{
-		}
+    #region NSPrintInfo
 
-		protected NSPrintInfo(string selector, object firstParameter, params object[] otherParameters) : base(selector, firstParameter, otherParameters)
-		{
-		}
+    /// <summary>
+    /// class NSPrintInfo. An object that stores information that is used to generate printed output.
+    /// </summary>
+    [ObjectiveCClass("NSPrintInfo", IsNative = true)]
+    public class NSPrintInfo : NSObject
+    {
+        #region Constructors
 
-		#endregion
-	}
+        public NSPrintInfo()
+            : base()
+        {
+        }
+
+        public NSPrintInfo(IntPtr value)
+            : base(value)
+        {
+        }
+
+        protected NSPrintInfo(string selector, object firstParameter, params object[] otherParameters)
+            : base(selector, firstParameter, otherParameters)
+        {
+        }
+
+        #endregion
+
+        #region Instance properties
+
+        #endregion
+
+        #region Class fields
+
+        public static readonly Class NSPrintInfoClass = Class.Get(typeof(NSPrintInfo));
+
+        #endregion
+    }
+
+    #endregion
 }

@@ -1,31 +1,51 @@
-using System;
-using Selnebex;
-using Selnebex.Foundation;
-
 namespace Selnebex.AppKit
 {
-	/// <summary>
-	/// Defines an Objective-C class binding for NSPrintOperation
-	/// </summary>
-	[ObjectiveCClass("NSPrintOperation", IsNative = true)]
-	public class NSPrintOperation : NSObject
-	{
-		public static readonly Class NSPrintOperationClass = Class.Get(typeof(NSPrintOperation));
+    #region Using directives
 
-		#region Constructors
+    using System;
+    using Selnebex;
+    using Selnebex.ApplicationServices;
+    using Selnebex.Foundation;
 
-		public NSPrintOperation() : base()
-		{
-		}
+    #endregion
 
-		public NSPrintOperation(IntPtr value) : base(value)
-		{
-		}
+    #region NSPrintOperation
 
-		protected NSPrintOperation(string selector, object firstParameter, params object[] otherParameters) : base(selector, firstParameter, otherParameters)
-		{
-		}
+    /// <summary>
+    /// class NSPrintOperation. An object that controls operations that generate printed output.
+    /// </summary>
+    [ObjectiveCClass("NSPrintOperation", IsNative = true)]
+    public class NSPrintOperation : NSObject
+    {
+        #region Constructors
 
-		#endregion
-	}
+        public NSPrintOperation()
+            : base()
+        {
+        }
+
+        public NSPrintOperation(IntPtr value)
+            : base(value)
+        {
+        }
+
+        protected NSPrintOperation(string selector, object firstParameter, params object[] otherParameters)
+            : base(selector, firstParameter, otherParameters)
+        {
+        }
+
+        #endregion
+
+        #region Instance properties
+
+        #endregion
+
+        #region Class fields
+
+        public static readonly Class NSPrintOperationClass = Class.Get(typeof(NSPrintOperation));
+
+        #endregion
+    }
+
+    #endregion
 }

@@ -1,31 +1,51 @@
-using System;
-using Selnebex;
-using Selnebex.Foundation;
-
 namespace Selnebex.AppKit
 {
-	/// <summary>
-	/// Defines an Objective-C class binding for NSSplitView
-	/// </summary>
-	[ObjectiveCClass("NSSplitView", IsNative = true)]
-	public class NSSplitView : NSView
-	{
-		public static readonly Class NSSplitViewClass = Class.Get(typeof(NSSplitView));
+    #region Using directives
 
-		#region Constructors
+    using System;
+    using Selnebex;
+    using Selnebex.ApplicationServices;
+    using Selnebex.Foundation;
 
-		public NSSplitView() : base()
-		{
-		}
+    #endregion
 
-		public NSSplitView(IntPtr value) : base(value)
-		{
-		}
+    #region NSSplitView
 
-		protected NSSplitView(string selector, object firstParameter, params object[] otherParameters) : base(selector, firstParameter, otherParameters)
-		{
-		}
+    /// <summary>
+    /// class NSSplitView. A view that arranges two or more views in a linear stack.
+    /// </summary>
+    [ObjectiveCClass("NSSplitView", IsNative = true)]
+    public class NSSplitView : NSView
+    {
+        #region Constructors
 
-		#endregion
-	}
+        public NSSplitView()
+            : base()
+        {
+        }
+
+        public NSSplitView(IntPtr value)
+            : base(value)
+        {
+        }
+
+        protected NSSplitView(string selector, object firstParameter, params object[] otherParameters)
+            : base(selector, firstParameter, otherParameters)
+        {
+        }
+
+        #endregion
+
+        #region Instance properties
+
+        #endregion
+
+        #region Class fields
+
+        public static readonly Class NSSplitViewClass = Class.Get(typeof(NSSplitView));
+
+        #endregion
+    }
+
+    #endregion
 }

@@ -1,14 +1,20 @@
 namespace Selnebex.AppKit
 {
-	/// <summary>
-	/// Defines the NSSplitViewItemBehavior type.
-	/// </summary>
-	[ObjectiveCUnderlyingType(typeof(int), Is64Bits = false)]
-	[ObjectiveCUnderlyingType(typeof(long), Is64Bits = true)]
-	public enum NSSplitViewItemBehavior : long
-	{
-		NSSplitViewItemBehaviorDefault = 0,
-		NSSplitViewItemBehaviorSidebar = 1,
-		NSSplitViewItemBehaviorContentList = 2,
-	}
+    #region Using directives
+
+    using Selnebex;
+
+    #endregion
+
+    /// <summary>
+    /// Enumeration NSSplitViewItemBehavior.
+    /// </summary>
+    [ObjectiveCUnderlyingType(typeof(int), Is64Bits = false)]
+    [ObjectiveCUnderlyingType(typeof(long), Is64Bits = true)]
+    public enum NSSplitViewItemBehavior : long
+    {
+        NSSplitViewItemBehaviorDefault = 0,
+        NSSplitViewItemBehaviorSidebar = 1,
+        NSSplitViewItemBehaviorContentList = 2,
+    }
 }

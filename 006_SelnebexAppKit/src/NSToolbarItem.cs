@@ -1,35 +1,56 @@
-using System;
-using Selnebex;
-using Selnebex.Foundation;
-
 namespace Selnebex.AppKit
 {
-	/// <summary>
-	/// Defines an Objective-C class binding for NSToolbarItem
-	/// </summary>
-	[ObjectiveCClass("NSToolbarItem", IsNative = true)]
-	public class NSToolbarItem : NSObject
-	{
-		public static readonly Class NSToolbarItemClass = Class.Get(typeof(NSToolbarItem));
+    #region Using directives
 
-		#region Constructors
+    using System;
+    using Selnebex;
+    using Selnebex.ApplicationServices;
+    using Selnebex.Foundation;
 
-		public NSToolbarItem() : base()
-		{
-		}
+    #endregion
 
-		public NSToolbarItem(IntPtr value) : base(value)
-		{
-		}
+    #region NSToolbarItem
 
-		protected NSToolbarItem(string selector, object firstParameter, params object[] otherParameters) : base(selector, firstParameter, otherParameters)
-		{
-		}
+    /// <summary>
+    /// class NSToolbarItem. A single item that appears in a window's toolbar.
+    /// </summary>
+    [ObjectiveCClass("NSToolbarItem", IsNative = true)]
+    public class NSToolbarItem : NSObject
+    {
+        #region Constructors
 
-		public NSToolbarItem(NSString itemIdentifier) : base("initWithItemIdentifier:", itemIdentifier)
-		{
-		}
+        public NSToolbarItem()
+            : base()
+        {
+        }
 
-		#endregion
-	}
+        public NSToolbarItem(IntPtr value)
+            : base(value)
+        {
+        }
+
+        protected NSToolbarItem(string selector, object firstParameter, params object[] otherParameters)
+            : base(selector, firstParameter, otherParameters)
+        {
+        }
+
+        public NSToolbarItem(NSString itemIdentifier)
+            : base("initWithItemIdentifier:", itemIdentifier)
+        {
+        }
+
+        #endregion
+
+        #region Instance properties
+
+        #endregion
+
+        #region Class fields
+
+        public static readonly Class NSToolbarItemClass = Class.Get(typeof(NSToolbarItem));
+
+        #endregion
+    }
+
+    #endregion
 }

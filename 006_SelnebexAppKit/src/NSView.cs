@@ -1,51 +1,75 @@
-using System;
-using Selnebex;
-using Selnebex.Foundation;
-
 namespace Selnebex.AppKit
 {
-	/// <summary>
-	/// Defines an Objective-C class binding for NSView
-	/// </summary>
-	[ObjectiveCClass("NSView", IsNative = true)]
-	public class NSView : NSObject
-	{
-		public static readonly Class NSViewClass = Class.Get(typeof(NSView));
+    #region Using directives
 
-		#region Constructors
+    using System;
+    using Selnebex;
+    using Selnebex.ApplicationServices;
+    using Selnebex.Foundation;
 
-		public NSView() : base()
-		{
-		}
+    #endregion
 
-		public NSView(IntPtr value) : base(value)
-		{
-		}
+    #region NSView
 
-		protected NSView(string selector, object firstParameter, params object[] otherParameters) : base(selector, firstParameter, otherParameters)
-		{
-		}
+    /// <summary>
+    /// class NSView. The NSView class is the base of the views a window shows.
+    /// </summary>
+    [ObjectiveCClass("NSView", IsNative = true)]
+    public class NSView : NSObject
+    {
+        #region Constructors
 
-		public NSView(NSRect frameRect) : base("initWithFrame:", frameRect)
-		{
-		}
+        public NSView()
+            : base()
+        {
+        }
 
-		public NSView(NSCoder decoder) : base("initWithCoder:", decoder)
-		{
-		}
+        public NSView(IntPtr value)
+            : base(value)
+        {
+        }
 
-		#endregion
+        protected NSView(string selector, object firstParameter, params object[] otherParameters)
+            : base(selector, firstParameter, otherParameters)
+        {
+        }
 
-		#region Instance properties
+        /// <summary>
+        /// The frame is given in the superview's coordinates.
+        /// </summary>
+        public NSView(NSRect frameRect)
+            : base("initWithFrame:", frameRect)
+        {
+        }
 
-		public NSWindow Window
-		{
-			get
-			{
-				return this.SendMessage<NSWindow>("window");
-			}
-		}
+        public NSView(NSCoder decoder)
+            : base("initWithCoder:", decoder)
+        {
+        }
 
-		#endregion
-	}
+        #endregion
+
+        #region Instance properties
+
+        /// <summary>
+        /// Accessor to the window property.
+        /// </summary>
+        public NSWindow Window
+        {
+            get
+            {
+                return this.SendMessage<NSWindow>("window");
+            }
+        }
+
+        #endregion
+
+        #region Class fields
+
+        public static readonly Class NSViewClass = Class.Get(typeof(NSView));
+
+        #endregion
+    }
+
+    #endregion
 }

@@ -1,35 +1,59 @@
-using System;
-using Selnebex;
-using Selnebex.Foundation;
-
 namespace Selnebex.AppKit
 {
-	/// <summary>
-	/// Defines an Objective-C class binding for NSViewController
-	/// </summary>
-	[ObjectiveCClass("NSViewController", IsNative = true)]
-	public class NSViewController : NSObject
-	{
-		public static readonly Class NSViewControllerClass = Class.Get(typeof(NSViewController));
+    #region Using directives
 
-		#region Constructors
+    using System;
+    using Selnebex;
+    using Selnebex.ApplicationServices;
+    using Selnebex.Foundation;
 
-		public NSViewController() : base()
-		{
-		}
+    #endregion
 
-		public NSViewController(IntPtr value) : base(value)
-		{
-		}
+    #region NSViewController
 
-		protected NSViewController(string selector, object firstParameter, params object[] otherParameters) : base(selector, firstParameter, otherParameters)
-		{
-		}
+    /// <summary>
+    /// class NSViewController. A controller that manages a view.
+    /// </summary>
+    [ObjectiveCClass("NSViewController", IsNative = true)]
+    public class NSViewController : NSObject
+    {
+        #region Constructors
 
-		public NSViewController(NSString nibNameOrNil, NSBundle nibBundleOrNil) : base("initWithNibName:bundle:", nibNameOrNil, nibBundleOrNil)
-		{
-		}
+        public NSViewController()
+            : base()
+        {
+        }
 
-		#endregion
-	}
+        public NSViewController(IntPtr value)
+            : base(value)
+        {
+        }
+
+        protected NSViewController(string selector, object firstParameter, params object[] otherParameters)
+            : base(selector, firstParameter, otherParameters)
+        {
+        }
+
+        /// <summary>
+        /// Either argument may be nil.
+        /// </summary>
+        public NSViewController(NSString nibNameOrNil, NSBundle nibBundleOrNil)
+            : base("initWithNibName:bundle:", nibNameOrNil, nibBundleOrNil)
+        {
+        }
+
+        #endregion
+
+        #region Instance properties
+
+        #endregion
+
+        #region Class fields
+
+        public static readonly Class NSViewControllerClass = Class.Get(typeof(NSViewController));
+
+        #endregion
+    }
+
+    #endregion
 }

@@ -1,31 +1,51 @@
-using System;
-using Selnebex;
-using Selnebex.Foundation;
-
 namespace Selnebex.AppKit
 {
-	/// <summary>
-	/// Defines an Objective-C class binding for NSWindow
-	/// </summary>
-	[ObjectiveCClass("NSWindow", IsNative = true)]
-	public class NSWindow : NSObject
-	{
-		public static readonly Class NSWindowClass = Class.Get(typeof(NSWindow));
+    #region Using directives
 
-		#region Constructors
+    using System;
+    using Selnebex;
+    using Selnebex.ApplicationServices;
+    using Selnebex.Foundation;
 
-		public NSWindow() : base()
-		{
-		}
+    #endregion
 
-		public NSWindow(IntPtr value) : base(value)
-		{
-		}
+    #region NSWindow
 
-		protected NSWindow(string selector, object firstParameter, params object[] otherParameters) : base(selector, firstParameter, otherParameters)
-		{
-		}
+    /// <summary>
+    /// class NSWindow. A window that an app displays on the screen.
+    /// </summary>
+    [ObjectiveCClass("NSWindow", IsNative = true)]
+    public class NSWindow : NSObject
+    {
+        #region Constructors
 
-		#endregion
-	}
+        public NSWindow()
+            : base()
+        {
+        }
+
+        public NSWindow(IntPtr value)
+            : base(value)
+        {
+        }
+
+        protected NSWindow(string selector, object firstParameter, params object[] otherParameters)
+            : base(selector, firstParameter, otherParameters)
+        {
+        }
+
+        #endregion
+
+        #region Instance properties
+
+        #endregion
+
+        #region Class fields
+
+        public static readonly Class NSWindowClass = Class.Get(typeof(NSWindow));
+
+        #endregion
+    }
+
+    #endregion
 }
