@@ -26,5 +26,34 @@ namespace Selnebex.Foundation
 		}
 
 		#endregion
+
+		#region Class properties
+
+		/// <summary>
+		/// The bundle of the running application.
+		/// </summary>
+		public static NSBundle MainBundle
+		{
+			get
+			{
+				return NSBundleClass.SendMessage<NSBundle>("mainBundle");
+			}
+		}
+
+		#endregion
+
+		#region Instance methods
+
+		public Id ObjectForInfoDictionaryKey(NSString key)
+		{
+			return this.SendMessage<Id>("objectForInfoDictionaryKey:", key);
+		}
+
+		public NSString PathForResourceOfTypeInDirectory(NSString name, NSString extension, NSString subpath)
+		{
+			return this.SendMessage<NSString>("pathForResource:ofType:inDirectory:", name, extension, subpath);
+		}
+
+		#endregion
 	}
 }

@@ -26,5 +26,39 @@ namespace Selnebex.Foundation
 		}
 
 		#endregion
+
+		#region Instance properties
+
+		public NSUInteger Count
+		{
+			get
+			{
+				return this.SendMessage<NSUInteger>("count");
+			}
+		}
+
+		public Id this[Id aKey]
+		{
+			get
+			{
+				return this.ObjectForKey(aKey);
+			}
+		}
+
+		#endregion
+
+		#region Instance methods
+
+		public Id ObjectForKey(Id aKey)
+		{
+			return this.SendMessage<Id>("objectForKey:", aKey);
+		}
+
+		public T ObjectForKey<T>(Id aKey)
+		{
+			return this.SendMessage<T>("objectForKey:", aKey);
+		}
+
+		#endregion
 	}
 }

@@ -11,6 +11,8 @@ namespace Selnebex.Foundation
 		public CGFloat x;
 		public CGFloat y;
 
+		public static readonly NSPoint NSZeroPoint = new NSPoint(0, 0);
+
 		public NSPoint(CGFloat x, CGFloat y)
 		{
 			this.x = x;
@@ -54,6 +56,19 @@ namespace Selnebex.Foundation
 		}
 
 		public static NSRect NSMakeRect(CGFloat x, CGFloat y, CGFloat width, CGFloat height) => new NSRect(new NSPoint(x, y), new NSSize(width, height));
+
+		/// <summary>
+		/// The rectangle shrunk by dX on the left and right and by dY at the top and bottom (grown when negative).
+		/// </summary>
+		public static NSRect NSInsetRect(NSRect aRect, CGFloat dX, CGFloat dY) => NSMakeRect(aRect.origin.x + dX, aRect.origin.y + dY, aRect.size.width - dX - dX, aRect.size.height - dY - dY);
+
+		public CGFloat MinX => origin.x;
+
+		public CGFloat MinY => origin.y;
+
+		public CGFloat MaxX => origin.x + size.width;
+
+		public CGFloat MaxY => origin.y + size.height;
 
 		/// <summary>
 		/// The same rectangle as a CGRect, which has the same layout.

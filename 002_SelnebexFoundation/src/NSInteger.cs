@@ -26,6 +26,30 @@ namespace Selnebex.Foundation
 
 		public static implicit operator long(NSInteger value) => value.Value;
 
+		public static NSInteger operator -(NSInteger left, NSInteger right) => new NSInteger(left.Value - right.Value);
+
+		public static NSInteger operator /(NSInteger left, NSInteger right) => new NSInteger(left.Value / right.Value);
+
+		public static NSInteger operator %(NSInteger left, NSInteger right) => new NSInteger(left.Value % right.Value);
+
+		public static NSInteger operator ++(NSInteger value) => new NSInteger(value.Value + 1);
+
+		public static bool operator ==(NSInteger left, NSInteger right) => left.Value == right.Value;
+
+		public static bool operator !=(NSInteger left, NSInteger right) => left.Value != right.Value;
+
+		public static bool operator <(NSInteger left, NSInteger right) => left.Value < right.Value;
+
+		public static bool operator >(NSInteger left, NSInteger right) => left.Value > right.Value;
+
+		public static bool operator <=(NSInteger left, NSInteger right) => left.Value <= right.Value;
+
+		public static bool operator >=(NSInteger left, NSInteger right) => left.Value >= right.Value;
+
+		public override bool Equals(object obj) => obj is NSInteger other && other.Value == Value;
+
+		public override int GetHashCode() => Value.GetHashCode();
+
 		public override string ToString() => Value.ToString();
 	}
 
@@ -50,6 +74,28 @@ namespace Selnebex.Foundation
 		public static implicit operator NSUInteger(ulong value) => new NSUInteger(value);
 
 		public static implicit operator ulong(NSUInteger value) => value.Value;
+
+		public static NSUInteger operator *(NSUInteger left, NSUInteger right) => new NSUInteger(left.Value * right.Value);
+
+		public static NSUInteger operator -(NSUInteger left, NSUInteger right) => new NSUInteger(left.Value - right.Value);
+
+		public static NSUInteger operator ++(NSUInteger value) => new NSUInteger(value.Value + 1);
+
+		public static bool operator ==(NSUInteger left, NSUInteger right) => left.Value == right.Value;
+
+		public static bool operator !=(NSUInteger left, NSUInteger right) => left.Value != right.Value;
+
+		public static bool operator <(NSUInteger left, NSUInteger right) => left.Value < right.Value;
+
+		public static bool operator >(NSUInteger left, NSUInteger right) => left.Value > right.Value;
+
+		public static bool operator <=(NSUInteger left, NSUInteger right) => left.Value <= right.Value;
+
+		public static bool operator >=(NSUInteger left, NSUInteger right) => left.Value >= right.Value;
+
+		public override bool Equals(object obj) => obj is NSUInteger other && other.Value == Value;
+
+		public override int GetHashCode() => Value.GetHashCode();
 
 		public override string ToString() => Value.ToString();
 	}

@@ -65,6 +65,20 @@ namespace Selnebex.Foundation
 			return this.RespondsToSelector(ObjectiveCRuntime.Selector(aSelector));
 		}
 
+		public bool IsEqual(Id anObject)
+		{
+			return this.SendMessage<bool>("isEqual:", anObject);
+		}
+
+		/// <summary>
+		/// Sends the selector with the argument on the main thread's run loop; with wait set, returns
+		/// once it has run.
+		/// </summary>
+		public void PerformSelectorOnMainThreadWithObjectWaitUntilDone(IntPtr aSelector, Id anObject, bool wait)
+		{
+			this.SendMessage("performSelectorOnMainThread:withObject:waitUntilDone:", aSelector, anObject, wait);
+		}
+
 		public T Copy<T>()
 		{
 			return this.SendMessage<T>("copy");

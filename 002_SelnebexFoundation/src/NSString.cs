@@ -55,12 +55,39 @@ namespace Selnebex.Foundation
 			}
 		}
 
+		public int IntValue
+		{
+			get
+			{
+				return this.SendMessage<int>("intValue");
+			}
+		}
+
 		public IntPtr UTF8String
 		{
 			get
 			{
 				return this.SendMessage<IntPtr>("UTF8String");
 			}
+		}
+
+		#endregion
+
+		#region Instance methods
+
+		public NSComparisonResult Compare(NSString aString)
+		{
+			return this.SendMessage<NSComparisonResult>("compare:", aString);
+		}
+
+		public NSRange RangeOfString(NSString aString)
+		{
+			return this.SendMessage<NSRange>("rangeOfString:", aString);
+		}
+
+		public NSString SubstringToIndex(NSUInteger anIndex)
+		{
+			return this.SendMessage<NSString>("substringToIndex:", anIndex);
 		}
 
 		#endregion

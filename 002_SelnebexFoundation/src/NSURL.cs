@@ -25,6 +25,31 @@ namespace Selnebex.Foundation
 		{
 		}
 
+		public NSURL(NSString URLString) : base("initWithString:", URLString)
+		{
+		}
+
+		#endregion
+
+		#region Class methods
+
+		public static NSURL FileURLWithPath(NSString path)
+		{
+			return NSURLClass.SendMessage<NSURL>("fileURLWithPath:", path);
+		}
+
+		#endregion
+
+		#region Instance properties
+
+		public NSString AbsoluteString
+		{
+			get
+			{
+				return this.SendMessage<NSString>("absoluteString");
+			}
+		}
+
 		#endregion
 	}
 }

@@ -25,6 +25,22 @@ namespace Selnebex.Foundation
 		{
 		}
 
+		public NSURLRequest(NSURL URL) : base("initWithURL:", URL)
+		{
+		}
+
+		#endregion
+
+		#region Instance properties
+
+		public NSURL URL
+		{
+			get
+			{
+				return this.SendMessage<NSURL>("URL");
+			}
+		}
+
 		#endregion
 	}
 }

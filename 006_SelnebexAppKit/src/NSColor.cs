@@ -36,7 +36,27 @@ namespace Selnebex.AppKit
 
         #endregion
 
-        #region Instance properties
+        #region Class properties
+
+        public static NSColor ClearColor
+        {
+            get
+            {
+                return NSColorClass.SendMessage<NSColor>("clearColor");
+            }
+        }
+
+        #endregion
+
+        #region Instance methods
+
+        /// <summary>
+        /// Makes the colour the one the next drawing fills and strokes with.
+        /// </summary>
+        public void Set()
+        {
+            this.SendMessage("set");
+        }
 
         #endregion
 

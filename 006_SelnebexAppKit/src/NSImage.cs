@@ -44,7 +44,27 @@ namespace Selnebex.AppKit
 
         #endregion
 
-        #region Instance properties
+        #region Class methods
+
+        /// <summary>
+        /// The image read from the file, or null when it cannot be read.
+        /// </summary>
+        public static NSImage ImageFromFile(NSString fileName)
+        {
+            return NSImageClass.SendMessage<NSImage>("imageWithContentsOfFile:", fileName);
+        }
+
+        #endregion
+
+        #region Instance methods
+
+        /// <summary>
+        /// A zero fromRect draws the whole image.
+        /// </summary>
+        public void DrawInRectFromRectOperationFraction(NSRect rect, NSRect fromRect, NSCompositingOperation op, CGFloat delta)
+        {
+            this.SendMessage("drawInRect:fromRect:operation:fraction:", rect, fromRect, op, delta);
+        }
 
         #endregion
 

@@ -36,7 +36,40 @@ namespace Selnebex.AppKit
 
         #endregion
 
-        #region Instance properties
+        #region Class properties
+
+        public static NSPasteboard GeneralPasteboard
+        {
+            get
+            {
+                return NSPasteboardClass.SendMessage<NSPasteboard>("generalPasteboard");
+            }
+        }
+
+        /// <summary>
+        /// The type name of plain strings, exported by AppKit.
+        /// </summary>
+        public static NSString NSStringPboardType
+        {
+            get
+            {
+                return ObjectiveCRuntime.GetExtern<NSString>("AppKit", "NSStringPboardType");
+            }
+        }
+
+        #endregion
+
+        #region Instance methods
+
+        public void DeclareTypesOwner(NSArray newTypes, Id newOwner)
+        {
+            this.SendMessage("declareTypes:owner:", newTypes, newOwner);
+        }
+
+        public bool SetStringForType(NSString aString, NSString dataType)
+        {
+            return this.SendMessage<bool>("setString:forType:", aString, dataType);
+        }
 
         #endregion
 

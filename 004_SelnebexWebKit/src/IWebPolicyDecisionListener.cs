@@ -1,0 +1,17 @@
+using Selnebex;
+
+namespace Selnebex.WebKit
+{
+	/// <summary>
+	/// Defines the WebPolicyDecisionListener protocol: the web view waits for the policy delegate to
+	/// answer use or ignore.
+	/// </summary>
+	public interface IWebPolicyDecisionListener
+	{
+		[ObjectiveCMessage("use")]
+		void Use();
+
+		[ObjectiveCMessage("ignore")]
+		void Ignore();
+	}
+}
