@@ -312,7 +312,8 @@ namespace Cysaren.Shell
                 }
             }
             // The watched directories are replaced with the current search paths, and recursion
-            // follows the search option. The Change handler is subscribed again on every search.
+            // follows the search option. The Change handler is subscribed once, however many
+            // searches run.
             if (AutomaticRefresh)
             {
                 ShellChangeNotifier.Directories.Clear();
@@ -321,6 +322,7 @@ namespace Cysaren.Shell
                     ShellChangeNotifier.Directories.Add(path);
                 }
                 ShellChangeNotifier.Recursive = SearchOptions.RecursiveSearch;
+                ShellChangeNotifier.Change -= new EventHandler<ChangeNotificationEventArgs>(ShellChangeNotifier_Change);
                 ShellChangeNotifier.Change += new EventHandler<ChangeNotificationEventArgs>(ShellChangeNotifier_Change);
             }
 

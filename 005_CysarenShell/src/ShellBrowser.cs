@@ -931,11 +931,18 @@ namespace Cysaren.Shell {
 		[Description( "Returns the domain name of the currently active object." )]
 		public string GetDomain() {
 			NETRESOURCE NR;
-			int Flags = 0;
+			// The strings of the NETRESOURCE follow it in the buffer, so the buffer leaves room for them.
+			int Size = 4096;
+			IntPtr Buffer = Marshal.AllocHGlobal(Size);
 
-			// the NETRESOURCE structure will only be returned for network servers and domains
-			int ReturnValue = ShellApi.SHGetDataFromIDList(this.ShellFolder1, this.ItemIdList.Win32Ptr, SHGDFIL.SHGDFIL_NETRESOURCE, out NR, Flags);
-			if (!ShellApi.Succeeded(ReturnValue)) { return ""; }
+			try {
+				// the NETRESOURCE structure will only be returned for network servers and domains
+				int ReturnValue = ShellApi.SHGetDataFromIDList(this.ShellFolder1, this.ItemIdList.Win32Ptr, SHGDFIL.SHGDFIL_NETRESOURCE, Buffer, Size);
+				if (!ShellApi.Succeeded(ReturnValue)) { return ""; }
+				NR = (NETRESOURCE)Marshal.PtrToStructure(Buffer, typeof(NETRESOURCE));
+			} finally {
+				Marshal.FreeHGlobal(Buffer);
+			}
 
 			if (NR.dwDisplayType == RESOURCEDISPLAYTYPE.RESOURCEDISPLAYTYPE_DOMAIN || NR.dwDisplayType == RESOURCEDISPLAYTYPE.RESOURCEDISPLAYTYPE_SERVER) {
 				return NR.RemoteName;
@@ -966,7 +973,8 @@ namespace Cysaren.Shell {
 			if (pidl1 == null) { throw new ArgumentNullException("pidl1"); }
 			if (pidl2 == null) { throw new ArgumentNullException("pidl2"); }
 
-			return ShellFolder1.CompareIDs(Column, pidl1.Win32Ptr, pidl2.Win32Ptr);
+			// The result is the code of the HRESULT, its low 16 bits, signed.
+			return (short)ShellFolder1.CompareIDs(Column, pidl1.Win32Ptr, pidl2.Win32Ptr);
 		} // end method
 
 
@@ -1063,7 +1071,7 @@ namespace Cysaren.Shell {
 							if (ShellApi.Succeeded(IContMenu.QueryContextMenu(hMenu, 0, 1, 0x00007FFF, CMF.CMF_DEFAULTONLY))) {
 
 								int defaultCommand = ShellApi.GetMenuDefaultItem( hMenu, 0, 0 );
-								if ( defaultCommand != 0 ) {
+								if ( defaultCommand != -1 ) {
 						
 									CMINVOKECOMMANDINFO CMD = new CMINVOKECOMMANDINFO();
 									CMD.cbSize = Marshal.SizeOf(CMD);
@@ -1830,9 +1838,10 @@ namespace Cysaren.Shell {
 						WTS_ALPHATYPE alphatype;
 
 						ReturnValue = p_IThumbnailProvider.GetThumbnail( (uint)rgSize.cx, out lBitmapIntPtr, out alphatype);
+						if (lBitmapIntPtr == IntPtr.Zero || !ShellApi.Succeeded(ReturnValue)) { return null; }
 
 						Image image = FromHbitmap(lBitmapIntPtr, p_Size);
-						Marshal.Release(lBitmapIntPtr);
+						ShellApi.DeleteObject(lBitmapIntPtr);
 						return image;
 					}
 					
@@ -1841,7 +1850,7 @@ namespace Cysaren.Shell {
 
 					Image lImage = FromHbitmap(lBitmapIntPtr, p_Size);
 
-					Marshal.Release(lBitmapIntPtr);
+					ShellApi.DeleteObject(lBitmapIntPtr);
 
 					Debug.WriteLine( "PixelFormat: " + lImage.PixelFormat );
 

@@ -256,9 +256,6 @@ namespace Cysaren.Shell
             {
                 m_IgnoreDirectoriesChanges = false;
             }
-            // The PIDL setter runs Stop again, but that call returns at once because m_Started is
-            // now false. It then calls Start, which registers again when Enabled is set.
-            PIDL = null;
         }
 
         protected void OnChange(NotificationEvents Event, string Path1, string Path2)

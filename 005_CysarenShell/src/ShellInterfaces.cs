@@ -155,12 +155,13 @@ namespace Cysaren.Shell
 
 namespace Cysaren.Shell.Context
 {
-    using System;
+    using System.ComponentModel;
 
     /// <summary>
-    /// Data of the event raised before the default command runs on the selected items.
+    /// Data of the event raised before the default command runs on the selected items; a handler
+    /// sets Cancel to keep it from running.
     /// </summary>
-    public class InvokeCommandEventArgs : EventArgs
+    public class InvokeCommandEventArgs : CancelEventArgs
     {
     }
 }

@@ -1,14 +1,17 @@
 namespace Cysaren.Shell
 {
     using System;
+    using System.Collections.Generic;
     using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
+    using Cysaren.Shell.Context;
 
     /// <summary>
     /// Shows the content of one shell folder, with the columns the folder defines. A double click
-    /// opens a folder. With a ShellControlConnector it follows and reports the current folder and
-    /// file, and its checkboxes show and change the connector's selection list.
+    /// opens a folder and runs the default command of a file. Items are dragged and dropped on
+    /// folders through the shell. With a ShellControlConnector it follows and reports the current
+    /// folder and file, and its checkboxes show and change the connector's selection list.
     /// </summary>
     public class ShellListView : SystemListView, IShellControl
     {
@@ -28,8 +31,14 @@ namespace Cysaren.Shell
         private ShellControlConnector m_ShellControlConnector;
         private bool m_CheckBoxes;
         private bool m_Thumbnails;
+        private readonly ShellDropHelper<ShellListItem> m_DropHelper;
 
         public event EventHandler<ItemCheckStateChangedEventArgs<ShellListItem>> ItemCheckStateChanged;
+
+        /// <summary>
+        /// Raised after items were dragged out of this list or dropped on one of its folders.
+        /// </summary>
+        public event EventHandler<OperationEventArgs> Operation;
 
         public ShellListView()
         {
@@ -38,6 +47,7 @@ namespace Cysaren.Shell
             ShowColorCompressed = Color.Blue;
             ShowColorEncrypted = Color.Green;
             ShowOverlayIcons = true;
+            m_DropHelper = new ShellDropHelper<ShellListItem>(this, FolderItemAt, item => item.GetAbsoluteItemIdList(), (item, isDropTarget) => ((IDropTarget)item).IsDropTarget = isDropTarget, OnOperation);
         }
 
         #region Properties
@@ -211,15 +221,60 @@ namespace Cysaren.Shell
         }
 
         /// <summary>
-        /// Opens the folder that was activated and tells the connector.
+        /// Opens the folder that was activated and tells the connector. For a file, the default
+        /// command runs unless a handler of BeforeInvokeCommandOnSelected cancels it.
         /// </summary>
         protected override void OnItemActivate(EventArgs e)
         {
             base.OnItemActivate(e);
             ShellListItem item = SelectedItems.Count > 0 ? SelectedItems[0] as ShellListItem : null;
-            if (item == null || !item.IsFolder) return;
+            if (item == null) return;
+            if (!item.IsFolder)
+            {
+                InvokeCommandEventArgs args = new InvokeCommandEventArgs();
+                OnBeforeInvokeCommandOnSelected(args);
+                if (!args.Cancel) using (ShellBrowser shellBrowser = new ShellBrowser(item.GetAbsoluteItemIdList())) shellBrowser.InvokeContextMenuCommand(ShellCommand.Default);
+                return;
+            }
             FolderIdList = item.GetAbsoluteItemIdList();
             if (ShellControlConnector != null) ShellControlConnector.PathChanged(this, FolderIdList);
+        }
+
+        /// <summary>
+        /// Drags the selected items with their shell data object and the effects all of them allow.
+        /// </summary>
+        protected override void OnItemDrag(ItemDragEventArgs e)
+        {
+            base.OnItemDrag(e);
+            List<ItemIdList> items = new List<ItemIdList>();
+            DragDropEffects effects = DragDropEffects.Copy | DragDropEffects.Move | DragDropEffects.Link;
+            DataObject data;
+            using (ShellBrowser shellBrowser = new ShellBrowser())
+            {
+                shellBrowser.FolderIdList = m_FolderIdList;
+                foreach (ShellListItem item in SelectedItems)
+                {
+                    shellBrowser.ItemIdList = item.m_RelativeItemIdList;
+                    effects &= shellBrowser.GetDragEffects();
+                    items.Add(item.m_RelativeItemIdList);
+                }
+                data = shellBrowser.GetDataObject(items.ToArray());
+            }
+            m_DropHelper.DoDragDrop(data, effects);
+        }
+
+        /// <summary>
+        /// Only folder items take a drop.
+        /// </summary>
+        private ShellListItem FolderItemAt(Point p_Point)
+        {
+            ShellListItem item = GetItemAt(p_Point.X, p_Point.Y) as ShellListItem;
+            return item != null && item.IsFolder ? item : null;
+        }
+
+        private void OnOperation(OperationEventArgs p_EventArgs)
+        {
+            if (Operation != null) Operation(this, p_EventArgs);
         }
 
         #region IShellControl

@@ -6,16 +6,29 @@ namespace Cysaren.Shell
     using System.Windows.Forms;
 
     /// <summary>
-    /// Shows the folders of the shell namespace as a tree below the desktop; a node's subfolders
-    /// are read when it is expanded. With a ShellControlConnector it follows and reports the
-    /// current folder, and its checkboxes show and change the connector's selection list.
+    /// Shows the folders of the shell namespace as a tree below the desktop, with their shell
+    /// icons; a node's subfolders are read when it is expanded. Folders are dragged and dropped on
+    /// through the shell. With a ShellControlConnector it follows and reports the current folder,
+    /// and its checkboxes show and change the connector's selection list.
     /// </summary>
     public class ShellTreeView : TreeView, IShellControl
     {
         private ShellControlConnector m_ShellControlConnector;
         private bool m_CheckBoxes;
+        private readonly ShellDropHelper<ShellTreeNode> m_DropHelper;
 
         public event EventHandler<NodeCheckStateChangedEventArgs> NodeCheckStateChanged;
+
+        /// <summary>
+        /// Raised after a folder was dragged out of this tree or data was dropped on one of its
+        /// folders.
+        /// </summary>
+        public event EventHandler<OperationEventArgs> Operation;
+
+        public ShellTreeView()
+        {
+            m_DropHelper = new ShellDropHelper<ShellTreeNode>(this, point => GetNodeAt(point) as ShellTreeNode, node => node.AbsoluteItemIdList, (node, isDropTarget) => node.IsDropTarget = isDropTarget, OnOperation);
+        }
 
         /// <summary>
         /// The node that was selected before a drag highlighted another one.
@@ -73,6 +86,10 @@ namespace Cysaren.Shell
                         ShellTreeNode node = new ShellTreeNode(shellBrowser.AbsoluteItemIdList, shellBrowser.GetShellObjectName(), p_Node, true);
                         node.HasChildren = shellBrowser.HasSubFolders;
                         node.RefreshCheckState();
+                        node.ImageIndex = shellBrowser.IconNumber;
+                        node.SelectedImageIndex = shellBrowser.SelectedIconNumber;
+                        node.OverlayImage = shellBrowser.GetOverlayIndex();
+                        node.Cut = shellBrowser.HasAttributes(SFGAOF.SFGAO_GHOSTED | SFGAOF.SFGAO_HIDDEN);
                         if (expanded.Contains(node.AbsoluteItemIdList))
                         {
                             RefreshNode(node, true);
@@ -95,6 +112,7 @@ namespace Cysaren.Shell
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
+            new SystemImageListHelper(SystemImageListSize.SmallIcons).AttachTo(this);
             if (Nodes.Count == 0 && !DesignMode) FullRefresh();
         }
 
@@ -122,6 +140,26 @@ namespace Cysaren.Shell
             if (node != null && ShellControlConnector != null) ShellControlConnector.PathChanged(this, node.AbsoluteItemIdList);
         }
 
+        /// <summary>
+        /// Drags the folder with its shell data object and the effects it allows; the desktop has
+        /// none.
+        /// </summary>
+        protected override void OnItemDrag(ItemDragEventArgs e)
+        {
+            base.OnItemDrag(e);
+            ShellTreeNode node = e.Item as ShellTreeNode;
+            DataObject data = node == null ? null : node.GetDataObject();
+            if (data == null) return;
+            DragDropEffects effects;
+            using (ShellBrowser shellBrowser = new ShellBrowser(node.AbsoluteItemIdList)) effects = shellBrowser.GetDragEffects();
+            m_DropHelper.DoDragDrop(data, effects);
+        }
+
+        private void OnOperation(OperationEventArgs p_EventArgs)
+        {
+            if (Operation != null) Operation(this, p_EventArgs);
+        }
+
         #region IShellControl
 
         public void SmartRefresh()
@@ -142,6 +180,8 @@ namespace Cysaren.Shell
             ItemIdList desktop = new ItemIdList(ShellFolder.Desktop);
             ShellTreeNode root = new ShellTreeNode(desktop, desktop.Caption, null, true);
             Nodes.Add(root);
+            root.ImageIndex = SystemImageListHelper.GetIndexFromItemIdList(desktop, false, SystemImageListSize.SmallIcons);
+            root.SelectedImageIndex = SystemImageListHelper.GetIndexFromItemIdList(desktop, true, SystemImageListSize.SmallIcons);
             root.RefreshCheckState();
             RefreshNode(root, false);
             root.Expand();

@@ -14,6 +14,7 @@ namespace Cysaren.Shell
     public class SystemImageListHelper
     {
         private const int ILD_TRANSPARENT = 0x0001;
+        private const int TVSIL_NORMAL = 0;
         private const uint FILE_ATTRIBUTE_DIRECTORY = 0x10;
         private const uint FILE_ATTRIBUTE_NORMAL = 0x80;
 
@@ -46,6 +47,14 @@ namespace Cysaren.Shell
         {
             LVSIL list = m_Size == SystemImageListSize.SmallIcons ? LVSIL.LVSIL_SMALL : LVSIL.LVSIL_NORMAL;
             ShellApi.SendMessage(p_ListView.Handle, LVM.LVM_SETIMAGELIST, (int)list, Handle);
+        }
+
+        /// <summary>
+        /// Gives the tree view this size of the system image list for its nodes.
+        /// </summary>
+        internal void AttachTo(TreeView p_TreeView)
+        {
+            ShellApi.SendMessage(p_TreeView.Handle, TVM.TVM_SETIMAGELIST, TVSIL_NORMAL, Handle);
         }
 
         /// <summary>

@@ -1,7 +1,9 @@
 using System;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -147,6 +149,34 @@ namespace Cysaren.Shell.Tests
             Search(m_List, true, m_Tree.Root);
 
             Assert.Equal(new[] { 50, 100, 100 }, percentages);
+        }
+
+        /// <summary>
+        /// In design mode the notifier registers nothing with the shell, so searches run here with
+        /// automatic refresh.
+        /// </summary>
+        class DesignSite : ISite
+        {
+            public IComponent Component { get; set; }
+            public IContainer Container { get { return null; } }
+            public bool DesignMode { get { return true; } }
+            public string Name { get; set; }
+            public object GetService(Type serviceType) { return null; }
+        }
+
+        [Fact]
+        public void AfterSeveralSearchesEachChangeIsHandledOnce()
+        {
+            m_List.ShellChangeNotifier.Site = new DesignSite();
+            m_List.AutomaticRefresh = true;
+            for (int i = 0; i < 3; i++) Search(m_Tree.Root);
+            int checks = 0;
+            m_List.SearchFileMatches += (sender, e) => checks++;
+
+            // The notifier reports a change as it does for one the shell sent.
+            typeof(ShellChangeNotifier).GetMethod("OnChange", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(m_List.ShellChangeNotifier, new object[] { NotificationEvents.FileCreate, m_Tree["a.txt"], "" });
+            Assert.Equal(1, checks);
         }
 
         [Fact]
