@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using Selnebex;
 
 namespace Selnebex.Foundation
@@ -23,6 +24,49 @@ namespace Selnebex.Foundation
 
 		protected NSData(string selector, object firstParameter, params object[] otherParameters) : base(selector, firstParameter, otherParameters)
 		{
+		}
+
+		/// <summary>
+		/// A native copy of the first length bytes.
+		/// </summary>
+		public NSData(byte[] bytes, NSUInteger length) : base(IntPtr.Zero)
+		{
+			GCHandle pinned = GCHandle.Alloc(bytes, GCHandleType.Pinned);
+			try
+			{
+				NativePointer = Class.Get(GetType()).SendMessage<IntPtr>("alloc");
+				NativePointer = SendMessage<IntPtr>("initWithBytes:length:", pinned.AddrOfPinnedObject(), length);
+			}
+			finally
+			{
+				pinned.Free();
+			}
+		}
+
+		#endregion
+
+		#region Instance methods
+
+		/// <summary>
+		/// A managed copy of the bytes.
+		/// </summary>
+		public byte[] GetBuffer()
+		{
+			byte[] buffer = new byte[(int)this.Length.Value];
+			Marshal.Copy(this.SendMessage<IntPtr>("bytes"), buffer, 0, buffer.Length);
+			return buffer;
+		}
+
+		#endregion
+
+		#region Instance properties
+
+		public NSUInteger Length
+		{
+			get
+			{
+				return this.SendMessage<NSUInteger>("length");
+			}
 		}
 
 		#endregion

@@ -25,6 +25,25 @@ namespace Selnebex.Foundation
 		{
 		}
 
+		/// <summary>
+		/// The date the given number of seconds after the other date.
+		/// </summary>
+		public NSDate(double seconds, NSDate date) : base("initWithTimeInterval:sinceDate:", seconds, date)
+		{
+		}
+
+		#endregion
+
+		#region Instance properties
+
+		public double TimeIntervalSinceReferenceDate
+		{
+			get
+			{
+				return this.SendMessage<double>("timeIntervalSinceReferenceDate");
+			}
+		}
+
 		#endregion
 	}
 }

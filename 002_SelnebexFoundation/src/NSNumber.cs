@@ -27,6 +27,15 @@ namespace Selnebex.Foundation
 
 		#endregion
 
+		#region Class methods
+
+		public static NSNumber NumberWithInt(int value)
+		{
+			return NSNumberClass.SendMessage<NSNumber>("numberWithInt:", value);
+		}
+
+		#endregion
+
 		#region Instance properties
 
 		public bool BoolValue

@@ -75,6 +75,14 @@ namespace Selnebex.Foundation
 
 		#region Instance methods
 
+		/// <summary>
+		/// The string as a C string in the encoding, kept as long as the current autorelease pool.
+		/// </summary>
+		public IntPtr CStringUsingEncoding(NSStringEncoding encoding)
+		{
+			return this.SendMessage<IntPtr>("cStringUsingEncoding:", encoding);
+		}
+
 		public NSComparisonResult Compare(NSString aString)
 		{
 			return this.SendMessage<NSComparisonResult>("compare:", aString);
