@@ -830,9 +830,9 @@ namespace DNSVista
             // The calendar fields come from the Gregorian calendar in its default time zone.
             // Seconds are kept, and milliseconds are added from the interval.
             NSDateComponents components =
-                calendar.ComponentsFromDate((uint)(NSCalendarUnits.NSDayCalendarUnit | NSCalendarUnits.NSMonthCalendarUnit |
-                NSCalendarUnits.NSYearCalendarUnit | NSCalendarUnits.NSHourCalendarUnit |
-                NSCalendarUnits.NSMinuteCalendarUnit | NSCalendarUnits.NSSecondCalendarUnit), sourceDate);
+                calendar.ComponentsFromDate((uint)(NSCalendarUnit.NSDayCalendarUnit | NSCalendarUnit.NSMonthCalendarUnit |
+                NSCalendarUnit.NSYearCalendarUnit | NSCalendarUnit.NSHourCalendarUnit |
+                NSCalendarUnit.NSMinuteCalendarUnit | NSCalendarUnit.NSSecondCalendarUnit), sourceDate);
             // Floor keeps the fraction in the range [0, 1), so 12.345 seconds gives 345
             // milliseconds.
             int millesecond = (int)Math.Abs((secondsSince2000 - Math.Floor(secondsSince2000)) * 1000.0);
