@@ -42,6 +42,21 @@ namespace Selnebex.Foundation
 
 		#endregion
 
+		#region Instance properties
+
+		/// <summary>
+		/// The folder of the bundle's resources.
+		/// </summary>
+		public NSString ResourcePath
+		{
+			get
+			{
+				return this.SendMessage<NSString>("resourcePath");
+			}
+		}
+
+		#endregion
+
 		#region Instance methods
 
 		public Id ObjectForInfoDictionaryKey(NSString key)

@@ -6,7 +6,7 @@ namespace Selnebex.WebKit
 	/// Defines the WebPolicyDecisionListener protocol: the web view waits for the policy delegate to
 	/// answer use or ignore.
 	/// </summary>
-	public interface IWebPolicyDecisionListener
+	public interface IWebPolicyDecisionListener : IManagedWrapper
 	{
 		[ObjectiveCMessage("use")]
 		void Use();

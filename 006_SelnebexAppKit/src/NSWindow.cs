@@ -94,25 +94,15 @@ namespace Selnebex.AppKit
             }
         }
 
-        /// <summary>
-        /// A managed subclass that overrides the content view reaches NSWindow's own through base.
-        /// </summary>
         public virtual NSView ContentView
         {
             get
             {
-                return this.IsDirectBinding ? this.SendMessage<NSView>("contentView") : this.SendMessageSuper<NSView>(Class.Get(this.GetType()), "contentView");
+                return this.SendMessage<NSView>("contentView");
             }
             set
             {
-                if (this.IsDirectBinding)
-                {
-                    this.SendMessage("setContentView:", value);
-                }
-                else
-                {
-                    this.SendMessageSuper(Class.Get(this.GetType()), "setContentView:", value);
-                }
+                this.SendMessage("setContentView:", value);
             }
         }
 

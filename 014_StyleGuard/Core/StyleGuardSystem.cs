@@ -46,7 +46,8 @@ namespace PrivoLix.StyleGuard.Core
 			get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "StyleGuard"); }
 		}
 
-		private static string ServerUrl
+		/// <summary>The base URL of the StyleGuard server: the setting, or this machine's default.</summary>
+		public static string ServerUrl
 		{
 			get
 			{

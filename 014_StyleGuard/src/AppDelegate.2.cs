@@ -492,7 +492,7 @@ namespace StyleGuard
                                                 using (ZipFile zNewFile = new ZipFile(fileString))
                                                 {
                                                     zNewFile.Password = StyleGuardSystem.ZipPassword;
-                                                    zNewFile.UpdateEntry("license.xml", ".", licenseXML);
+                                                    zNewFile.UpdateEntry("license.xml", licenseXML);
                                                     zNewFile.Save();
                                                 }
 

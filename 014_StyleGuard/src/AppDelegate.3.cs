@@ -193,10 +193,10 @@ namespace StyleGuard
 								Console.WriteLine("[INFO] A newer version ({2}) of the style collection {0} ({1}) is available for download.",
 										avcol.name, curcol.version, avcol.version);
 
-								// An inactive collection becomes NEWMULTIVERSION, and any other
-								// status becomes MULTIVERSION. updateurl takes the file name of
+								// An inactive collection becomes INACTIVE_UPDATE, and any other
+								// status becomes UPDATE. updateurl takes the file name of
 								// the newer available copy.
-								curcol.status = (curcol.status == CollectionStatus.INACTIVE ? CollectionStatus.NEWMULTIVERSION : CollectionStatus.MULTIVERSION);
+								curcol.status = (curcol.status == CollectionStatus.INACTIVE ? CollectionStatus.INACTIVE_UPDATE : CollectionStatus.UPDATE);
 								curcol.updateurl = avcol.filename;
 							}
 						}
