@@ -51,9 +51,9 @@ namespace StyleGuard
 		#region Fields
 
 		// The open document, what was read of it and what was found in it
-		List<AdjustedMatchItem> arrMatches = new List<AdjustedMatchItem>();
+		internal List<AdjustedMatchItem> arrMatches = new List<AdjustedMatchItem>();
 		IList<ScriptHelper.WordParagraph> listPara;
-		Dictionary<Guid, int> dictMatches = new Dictionary<Guid, int>();
+		internal Dictionary<Guid, int> dictMatches = new Dictionary<Guid, int>();
 		Dictionary<string, DocumentContext> dictContext = new Dictionary<string, DocumentContext>();
 		IList<HyperlinkObject> hyperlinks;
 		IList<CommentObject> comments;
