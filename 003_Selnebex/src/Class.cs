@@ -72,7 +72,15 @@ public class Class : Id
     /// </summary>
     private static Class Define(Type type, string name)
     {
-        var superClass = type.BaseType is null ? null : Get(type.BaseType);
+        // A managed class may define the very class its base type binds to (a stand-in for a
+        // framework the host lacks); it goes under the class of the nearest base of another name.
+        var baseType = type.BaseType;
+        while (baseType is not null && GetAttributeName(baseType) == name)
+        {
+            baseType = baseType.BaseType;
+        }
+
+        var superClass = baseType is null ? null : Get(baseType);
         if (superClass is null)
         {
             Logger.Warn(LoggerDomains.GENERAL, $"No superclass for '{name}': the class is not defined");

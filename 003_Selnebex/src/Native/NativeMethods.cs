@@ -26,6 +26,12 @@ internal static unsafe class NativeMethods
         ["AppKit"] = "libgnustep-gui.so.0.29",
     };
 
+    /// <summary>
+    /// Frameworks GNUstep lacks, for which a managed assembly of the same name stands in on Linux
+    /// (stubs/): WebKit.
+    /// </summary>
+    private static readonly HashSet<string> _linuxStandIns = ["WebKit"];
+
     internal static readonly Lazy<nint> PointerToLibObjC = new(() => OperatingSystem.IsMacOS()
         ? NativeLibrary.Load(LIBOBJC_MACOS)
         : NativeLibrary.Load(LIBOBJC_LINUX, typeof(NativeMethods).Assembly, DllImportSearchPath.AssemblyDirectory));
@@ -73,6 +79,14 @@ internal static unsafe class NativeMethods
         }
 
         return "/System/Library/Frameworks/" + framework + ".framework/" + framework;
+    }
+
+    /// <summary>
+    /// Whether a managed assembly, loaded from the program's dependencies, stands in for the framework.
+    /// </summary>
+    internal static bool IsStandIn(string framework)
+    {
+        return !OperatingSystem.IsMacOS() && _linuxStandIns.Contains(framework);
     }
 
     // --- Runtime ---

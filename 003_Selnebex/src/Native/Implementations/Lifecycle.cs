@@ -73,7 +73,9 @@ internal static class Lifecycle
     {
         var cls = NativeMethods.object_getClass(self);
         nint implementation;
-        while (!_implementations.TryGetValue(cls, out implementation))
+        // A managed class under another managed class kept the interceptor it inherited: the dealloc
+        // to run is the one kept for its superclass.
+        while (!_implementations.TryGetValue(cls, out implementation) || implementation == (nint)(delegate* unmanaged<nint, nint, void>)&DeallocInterceptor)
         {
             cls = NativeMethods.class_getSuperclass(cls);
         }

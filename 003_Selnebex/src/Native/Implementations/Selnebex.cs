@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using Selnebex.Native.ICalls;
 using Selnebex.Native.LibFfi;
@@ -22,6 +23,14 @@ internal static class Selnebex
         if (Logger.DebugEnabled)
         {
             Logger.Debug("General", $"Loading framework '{framework}'");
+        }
+
+        // A stand-in is a managed assembly: loading it is enough for Initialize to define its
+        // classes, and it has no native handle.
+        if (NativeMethods.IsStandIn(framework))
+        {
+            LoadStandIn(framework);
+            return handle;
         }
 
         // On macOS the framework name is used both as the bundle directory and as the binary inside
@@ -60,6 +69,16 @@ internal static class Selnebex
             Logger.Debug("General", $"Loading symbol '{name}' in framework '{framework}'");
         }
 
+        // A stand-in exports a symbol as a public static IntPtr field of that name holding the
+        // symbol's address, as a native export would.
+        if (NativeMethods.IsStandIn(framework))
+        {
+            var field = LoadStandIn(framework)?.GetExportedTypes()
+                .Select(t => t.GetField(name, BindingFlags.Public | BindingFlags.Static))
+                .FirstOrDefault(f => f?.FieldType == typeof(IntPtr));
+            return field is null ? pointer : (IntPtr)field.GetValue(null)!;
+        }
+
         // A zero handle skips the lookup entirely, so a missing framework yields a zero pointer,
         // not an exception.
         var handle = LoadFramework(framework);
@@ -72,5 +91,26 @@ internal static class Selnebex
         }
 
         return pointer;
+    }
+
+    /// <summary>
+    /// The assembly standing in for the framework, from the program's dependencies; null, logged,
+    /// when the program has none.
+    /// </summary>
+    private static Assembly LoadStandIn(string framework)
+    {
+        try
+        {
+            return Assembly.Load(framework);
+        }
+        catch (Exception e)
+        {
+            if (Logger.WarningEnabled)
+            {
+                Logger.Warn("General", $"Failed to load '{framework}' framework\n{e}");
+            }
+
+            return null;
+        }
     }
 }

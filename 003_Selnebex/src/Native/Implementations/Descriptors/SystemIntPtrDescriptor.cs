@@ -4,8 +4,9 @@ using Selnebex.Native.LibFfi;
 namespace Selnebex.Native.Implementations.Descriptors;
 
 /// <summary>
-/// Native integers travel as pointers with encoding "^", so comparison treats them like any other
-/// pointer-like code.
+/// Native integers travel as untyped pointers with encoding "^v", so comparison treats them like any
+/// other pointer-like code; a bare "^" is no complete type, and the GNU runtime aborts parsing the
+/// encoding of an exported method that has one.
 /// </summary>
 internal class SystemIntPtrDescriptor
 {
@@ -20,7 +21,7 @@ internal class SystemIntPtrDescriptor
         {
             Type = typeof(nint),
             InvokeCall = InvokeCall,
-            Encoding = "^",
+            Encoding = "^v",
             Size = IntPtr.Size,
             Alignment = Math.Min((int)Math.Log2(IntPtr.Size), (int)Math.Log2(IntPtr.Size)),
             ForeignType = FfiType.Pointer,
