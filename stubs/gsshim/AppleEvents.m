@@ -14,7 +14,7 @@
  *   UTCreateStringForOSType (CoreServices): the four-character code as a string.
  *
  * The socket is the setting STYLEGUARD_WORD_SOCKET, by default StyleGuard-Word.sock in the
- * temporary folder. Protocol: connect, write the script as UTF-8, shut down the write side,
+ * temporary folder ($TMPDIR, else /tmp). Protocol: connect, write the script as UTF-8, shut down the write side,
  * read one JSON document until the stand-in closes:
  *   {"result": D}                          D absent or null: the script gave no result
  *   {"error": {"number": N, "message": M}} the script failed
@@ -43,7 +43,11 @@ static NSString *WordSocketPath(void)
     {
       return [NSString stringWithUTF8String: setting];
     }
-  return [NSTemporaryDirectory() stringByAppendingPathComponent: @"StyleGuard-Word.sock"];
+  /* Not NSTemporaryDirectory(): GNUstep's reads TEMP or TMP and, for a folder others may write
+     to such as /tmp, goes to a private folder under it, where the stand-in would not look. */
+  setting = getenv("TMPDIR");
+  return [[NSString stringWithUTF8String: (setting != NULL && *setting != '\0') ? setting : "/tmp"]
+    stringByAppendingPathComponent: @"StyleGuard-Word.sock"];
 }
 
 /* A socket connected to the Word stand-in, or -1 when nothing answers. */
