@@ -51,7 +51,8 @@ namespace Selnebex.AppKit
         /// </summary>
         public static NSImage ImageFromFile(NSString fileName)
         {
-            return NSImageClass.SendMessage<NSImage>("imageWithContentsOfFile:", fileName);
+            var image = new NSImage("initWithContentsOfFile:", fileName);
+            return image.NativePointer == IntPtr.Zero ? null : image.Autorelease<NSImage>();
         }
 
         #endregion

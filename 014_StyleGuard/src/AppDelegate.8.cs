@@ -112,6 +112,21 @@ namespace StyleGuard
 
 		#endregion
 
+		#region Constructors
+
+		public AppDelegate()
+		{
+		}
+
+		/// <summary>
+		/// The wrapper of the delegate the nib makes.
+		/// </summary>
+		public AppDelegate(IntPtr nativePointer) : base(nativePointer)
+		{
+		}
+
+		#endregion
+
 		#region Application life cycle
 
 		/// <summary>
@@ -158,7 +173,13 @@ namespace StyleGuard
 			IsInitFinished = true;
 
 			timer = new Timer(TIMER_INTERVAL_MS);
-			timer.Elapsed += (sender, e) => TimerFired();
+			timer.Elapsed += (sender, e) =>
+			{
+				// The timer's thread needs an autorelease pool for the Objective-C objects a cycle makes.
+				NSAutoreleasePool pool = new NSAutoreleasePool();
+				TimerFired();
+				pool.Release();
+			};
 			timer.Start();
 			activationCheckTimer = new Timer(ACTIVATION_CHECK_INTERVAL_MS);
 			activationCheckTimer.Elapsed += (sender, e) => ActivationCheckTimerFired();
