@@ -38,11 +38,14 @@ namespace Selnebex.AppKit
 
         #region Instance properties
 
-        public Id Identifier
+        /// <summary>
+        /// The string that identifies the column.
+        /// </summary>
+        public NSString Identifier
         {
             get
             {
-                return this.SendMessage<Id>("identifier");
+                return this.SendMessage<NSString>("identifier");
             }
         }
 
