@@ -23,6 +23,7 @@ namespace StyleGuardServer
 		private readonly HttpListener listener = new HttpListener();
 		private readonly string folder;
 		private readonly string basePath;
+		private volatile bool closed;
 
 		public CollectionServer(string folder, string url)
 		{
@@ -49,7 +50,7 @@ namespace StyleGuardServer
 					{
 						context = listener.GetContext();
 					}
-					catch (Exception) when (!listener.IsListening)
+					catch (Exception) when (closed || !listener.IsListening)
 					{
 						return;
 					}
@@ -69,6 +70,8 @@ namespace StyleGuardServer
 
 		public void Dispose()
 		{
+			// Set first: the listener may still say it is listening when its waiting call fails on closing.
+			closed = true;
 			listener.Close();
 		}
 
