@@ -43,7 +43,7 @@ namespace StyleGuard
 		/// <summary>The logo of a collection that has none: the book of the collection list.</summary>
 		public static readonly string DEFAULT_STYLE_COLLECTION_LOGO = Path.Combine(StyleGuardSystem.DataPath, "Images", "Book45.png");
 
-		private const double TIMER_INTERVAL_MS = 1000;
+		private const double TIMER_INTERVAL_MS = 2000;
 		private const double ACTIVATION_CHECK_INTERVAL_MS = 60 * 60 * 1000;
 
 		#endregion
