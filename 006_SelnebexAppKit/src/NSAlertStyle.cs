@@ -15,7 +15,6 @@ namespace Selnebex.AppKit
     {
         Warning = 0,
         Informational = 1,
-        Critical = 2,
         NSWarningAlertStyle = 0,
         NSInformationalAlertStyle = 1,
         NSCriticalAlertStyle = 2,

@@ -15,7 +15,6 @@ namespace Selnebex.AppKit
     [ObjectiveCUnderlyingType(typeof(ulong), Is64Bits = true)]
     public enum NSAutoresizingMask : ulong
     {
-        NSViewNotSizable = 0,
         NSViewMinXMargin = 1,
         NSViewWidthSizable = 2,
         NSViewMaxXMargin = 4,

@@ -13,8 +13,6 @@ namespace Selnebex.AppKit
     [ObjectiveCUnderlyingType(typeof(ulong), Is64Bits = true)]
     public enum NSBackingStoreType : ulong
     {
-        NSBackingStoreRetained = 0,
-        NSBackingStoreNonretained = 1,
         NSBackingStoreBuffered = 2,
     }
 }

@@ -13,8 +13,6 @@ namespace Selnebex.AppKit
     [ObjectiveCUnderlyingType(typeof(ulong), Is64Bits = true)]
     public enum NSCompositingOperation : ulong
     {
-        NSCompositeClear = 0,
-        NSCompositeCopy = 1,
         NSCompositeSourceOver = 2,
     }
 }

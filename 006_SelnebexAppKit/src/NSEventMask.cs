@@ -15,7 +15,6 @@ namespace Selnebex.AppKit
     [ObjectiveCUnderlyingType(typeof(ulong), Is64Bits = true)]
     public enum NSEventMask : ulong
     {
-        NSEventMaskLeftMouseDown = 2,
         NSEventMaskLeftMouseUp = 4,
         NSEventMaskLeftMouseDragged = 64,
     }

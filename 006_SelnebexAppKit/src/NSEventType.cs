@@ -13,8 +13,6 @@ namespace Selnebex.AppKit
     [ObjectiveCUnderlyingType(typeof(ulong), Is64Bits = true)]
     public enum NSEventType : ulong
     {
-        NSEventTypeLeftMouseDown = 1,
         NSEventTypeLeftMouseUp = 2,
-        NSEventTypeLeftMouseDragged = 6,
     }
 }

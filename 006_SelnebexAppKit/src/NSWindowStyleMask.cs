@@ -16,9 +16,5 @@ namespace Selnebex.AppKit
     public enum NSWindowStyleMask : ulong
     {
         NSWindowStyleMaskBorderless = 0,
-        NSWindowStyleMaskTitled = 1,
-        NSWindowStyleMaskClosable = 2,
-        NSWindowStyleMaskMiniaturizable = 4,
-        NSWindowStyleMaskResizable = 8,
     }
 }
