@@ -224,8 +224,8 @@ namespace StyleGuard
 		}
 
 		/// <summary>
-		/// The timers stop; after an uninstall the style files are deleted a second time, in case
-		/// the first try left some behind.
+		/// The timers stop and the store is written to the storage file; after an uninstall nothing
+		/// is written and the style files are deleted a second time, in case the first try left some behind.
 		/// </summary>
 		[ObjectiveCMessage("applicationWillTerminate:")]
 		public void ApplicationWillTerminate(NSNotification notification)
@@ -245,6 +245,10 @@ namespace StyleGuard
 				{
 					Console.WriteLine("[ERROR] Deleting the style files failed. {0}", ex.Message);
 				}
+			}
+			else
+			{
+				serializeAppData();
 			}
 		}
 
