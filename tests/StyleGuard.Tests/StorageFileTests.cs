@@ -1,14 +1,16 @@
 using System.Diagnostics;
 using System.Text;
+using Selnebex;
+using Selnebex.Foundation;
 using Xunit;
 
 namespace StyleGuard.Tests;
 
-public class StorageFileTests
+public class StorageFileTests : AppTest
 {
     /// <summary>
-    /// The program, started over a storage file holding a disabled collection, is told to quit: the file it leaves holds
-    /// that switch and the data folder the app stored while it ran, for the next start to read.
+    /// The program, started over a storage file holding a disabled collection, is closed with its close button: the file
+    /// it leaves holds that switch and the data folder the app stored while it ran, for the next start to read.
     /// </summary>
     [Fact]
     public void SettingsAreWrittenWhenTheAppQuits()
@@ -26,8 +28,13 @@ public class StorageFileTests
             while ((line = app.StandardOutput.ReadLine()) != null && !line.Contains("TimerFired"))
             {
             }
-            Process.Start("kill", ["-TERM", app.Id.ToString()])!.WaitForExit();
             _ = app.StandardOutput.ReadToEndAsync();
+            // The running app answers by its name on GNUstep's local port name server; the click is made in its own
+            // run loop, as a user's would be.
+            Id running = Class.Get("NSConnection").SendMessage<Id>("rootProxyForConnectionWithRegisteredName:host:usingNameServer:",
+                new NSString("StyleGuard"), new NSString(""), Class.Get("NSMessagePortNameServer").SendMessage<Id>("sharedInstance"));
+            running.SendMessage<Id>("valueForKey:", new NSString("btnClose"))
+                .SendMessage("performSelector:withObject:afterDelay:", ObjectiveCRuntime.Selector("performClick:"), null, 0.0);
             bool exited = app.WaitForExit(30_000);
             if (!exited)
             {
