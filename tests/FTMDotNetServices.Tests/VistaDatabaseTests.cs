@@ -50,4 +50,16 @@ public class VistaDatabaseTests : HostTest
         Assert.False(database.SendMessage<bool>("containsTable:", (NSString)"Photos"));
         database.SendMessage("close");
     }
+
+    [Fact]
+    public void ADatabaseWithoutPasswordOpensAndCompactsWithNil()
+    {
+        NSString file = Path.Combine(Folder, "plain.vdb");
+        var database = CreateDatabase("plain.vdb");
+        database.SendMessage("close");
+
+        Assert.True(database.SendMessage<bool>("open:withPassword:readOnly:", file, (NSString)null, false));
+        database.SendMessage("close");
+        Assert.True(database.SendMessage<bool>("compactDatabase:password:", file, (NSString)null));
+    }
 }

@@ -72,8 +72,11 @@ namespace DNSVista
 		public bool Open (NSString name, NSString password, bool readOnly)
 		{
 			_databasePath = Marshal.PtrToStringAuto (name.CStringUsingEncoding (NSStringEncoding.NSUTF8StringEncoding));
-			// Unlike Create, a null password is not handled here.
-			_password = Marshal.PtrToStringAuto (password.CStringUsingEncoding (NSStringEncoding.NSUTF8StringEncoding));
+			// As in Create, a null password is treated as empty.
+			if (null != password)
+				_password = Marshal.PtrToStringAuto (password.CStringUsingEncoding (NSStringEncoding.NSUTF8StringEncoding));
+			else
+				_password = string.Empty;
 			DNSLogger.Log (" VistaDatabase Open {0} ", _databasePath);
 			if (!(File.Exists (_databasePath)))
 				return false;
@@ -153,7 +156,7 @@ namespace DNSVista
 		public bool CompactDatabase (NSString name, NSString password)
 		{
 			string localName = Marshal.PtrToStringAuto (name.CStringUsingEncoding (NSStringEncoding.NSUTF8StringEncoding));
-			string localPassword = Marshal.PtrToStringAuto (password.CStringUsingEncoding (NSStringEncoding.NSUTF8StringEncoding));
+			string localPassword = (null != password) ? Marshal.PtrToStringAuto (password.CStringUsingEncoding (NSStringEncoding.NSUTF8StringEncoding)) : string.Empty;
 			bool result = true;
 			if (!File.Exists (localName)) {
 				result = false;
