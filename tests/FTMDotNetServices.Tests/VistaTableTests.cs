@@ -81,6 +81,12 @@ public class VistaTableTests : HostTest
         _people.SendMessage("dropIndex:", (NSString)"ByName");
         Assert.False(_people.SendMessage<bool>("isIndexExists:", (NSString)"ByName"));
         Assert.True(_people.SendMessage<bool>("isIndexExists:", (NSString)"People_ID_IDX"));
+
+        _people.SendMessage("createIndex:keyExpression:primary:unique:", (NSString)"UniqueName", (NSString)"Name", false, true);
+        _people.SendMessage<bool>("insert");
+        _people.SendMessage("putInt32:toFieldAtIndex:", 4, 0);
+        _people.SendMessage("putString:toFieldAtIndex:", (NSString)"Mary Smith", 1);
+        Assert.False(_people.SendMessage<bool>("post"));
     }
 
     [Fact]

@@ -524,8 +524,7 @@ namespace DNSVista
             string indexName = Marshal.PtrToStringAuto(nsName.CStringUsingEncoding(NSStringEncoding.NSUTF8StringEncoding));
 		    string keyExpression = Marshal.PtrToStringAuto(nsKeyExpression.CStringUsingEncoding(NSStringEncoding.NSUTF8StringEncoding));
             try {
-                // The unique flag is not passed on; false is always used.
-                _table.CreateIndex(indexName, keyExpression, primary, false);
+                _table.CreateIndex(indexName, keyExpression, primary, unique);
             } catch (Exception e) {
                 FTMDotNetServices.DNSLogger.Log(" Exception caught in CreateIndex(): {0}", e.Message);
             }
