@@ -14,6 +14,7 @@ internal static class Cache
     /// removed or replaced.
     /// </summary>
     private static ConcurrentDictionary<nint, nint> _instances = new (); // ObjectiveC Pointers -> Handle on Wrapper
+    private static readonly object _instanceHandleLock = new(); // Orders handle reads in lookups against handle frees
     private static ConcurrentDictionary<Type, Type> _wrappers = new (); // CLR Type -> CLR Type of the wrapper class
     private static ConcurrentDictionary<Type, ConstructorInfo> _constructors = new (); // CLR Type of the wrapper type -> Constructor of the wrapper
     private static readonly ConcurrentDictionary<CallDescriptor, SelnebexNativeCall> _calls = new();
@@ -136,10 +137,13 @@ internal static class Cache
             return TaggedPointerCache.LookupInstance(ptr);
         }
         
-        if (_instances.TryGetValue(ptr, out var gcHandlePtr))
+        lock (_instanceHandleLock)
         {
-            var gcHandle = GCHandle.FromIntPtr(gcHandlePtr);
-            return (IManagedWrapper)gcHandle.Target!;
+            if (_instances.TryGetValue(ptr, out var gcHandlePtr))
+            {
+                var gcHandle = GCHandle.FromIntPtr(gcHandlePtr);
+                return (IManagedWrapper)gcHandle.Target!;
+            }
         }
         return null;
     }
@@ -154,10 +158,13 @@ internal static class Cache
         {
             return;
         }
-        var gcHandle = GCHandle.FromIntPtr(gcHandlePtr);
-        if (gcHandle.IsAllocated)
+        lock (_instanceHandleLock)
         {
-            gcHandle.Free();
+            var gcHandle = GCHandle.FromIntPtr(gcHandlePtr);
+            if (gcHandle.IsAllocated)
+            {
+                gcHandle.Free();
+            }
         }
     }
 
