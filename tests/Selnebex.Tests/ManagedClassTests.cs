@@ -49,6 +49,9 @@ public class Score : NSObject
     [ObjectiveCMessage("describeWith:")]
     public NSString DescribeWith(NSString prefix) => (string)prefix + ":" + _points;
 
+    [ObjectiveCMessage("spread")]
+    public Spread Spread() => new() { Low = (int)_points - 1, Mid = (int)_points, High = (int)_points + 1 };
+
     [ObjectiveCMessage("compareTo:")]
     public NSInteger CompareTo(Score other) => _points.CompareTo(other._points);
 
@@ -58,6 +61,12 @@ public class Score : NSObject
         Deallocated.Add(_points);
         SendMessageSuper(ScoreClass, "dealloc");
     }
+}
+
+/// <summary>A 12-byte struct, returned in registers on x64.</summary>
+public struct Spread
+{
+    public int Low, Mid, High;
 }
 
 public class ManagedClassTests : BridgeTest

@@ -52,6 +52,11 @@ public class MessagingTests : BridgeTest
         Assert.Equal(300, back.size.width.Value);
         Assert.Equal(400.25, back.size.height.Value);
         Assert.Equal(400.25, size.height.Value);
+
+        var score = Score.ScoreClass.SendMessage<Id>("new");
+        var spread = score.SendMessage<Spread>("spread");
+        score.Release();
+        Assert.Equal((6, 7, 8), (spread.Low, spread.Mid, spread.High));
     }
 
     [Fact]

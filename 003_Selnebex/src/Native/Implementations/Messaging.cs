@@ -199,8 +199,8 @@ internal static class Messaging
     }
 
     /// <summary>
-    /// Picks the message-send entry point from the return type. Structs of 1, 2, 4, 8 or 16 bytes
-    /// use the plain entry points. Larger or odd-sized structs use the _stret variants on x64 and
+    /// Picks the message-send entry point from the return type. Structs of 1 to 16 bytes
+    /// use the plain entry points. Larger structs use the _stret variants on x64 and
     /// the plain ones on Arm64. Non-struct, non-floating returns always use the plain entry points.
     /// </summary>
     private static nint GetMessage(SelnebexTypeDescriptor descriptor, bool isSuper)
@@ -214,8 +214,19 @@ internal static class Messaging
             {
                 case 1:
                 case 2:
+                case 3:
                 case 4:
+                case 5:
+                case 6:
+                case 7:
                 case 8:
+                case 9:
+                case 10:
+                case 11:
+                case 12:
+                case 13:
+                case 14:
+                case 15:
                 case 16:
                     if (isSuper)
                     {
