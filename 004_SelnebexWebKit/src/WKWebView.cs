@@ -451,7 +451,8 @@ namespace Selnebex.WebKit
 		/// <param name="sender">An Id.</param>
 		public WKNavigation ReloadFromOrigin(Id sender)
 		{
-			return this.SendMessage<WKNavigation>("reloadFromOrigin:", sender);
+			this.SendMessage("reloadFromOrigin:", sender);
+			return null;
 		}
 
 		/// <summary>
