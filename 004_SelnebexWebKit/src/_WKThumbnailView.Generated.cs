@@ -30,9 +30,8 @@ namespace Selnebex.WebKit
 		/// Initializes the native view from a frame and a source view; LMWKThumbnailView passes its
 		/// fake view here.
 		/// </summary>
-		public _WKThumbnailView(NSRect frame, WKView wkView)
+		public _WKThumbnailView(NSRect frame, WKView wkView) : base("initWithFrame:fromWKView:", frame, wkView)
 		{
-			base.SendMessage("initWithFrame:fromWKView:", frame, wkView);
 		}
 
 		public Selnebex.ApplicationServices.CGFloat Scale
