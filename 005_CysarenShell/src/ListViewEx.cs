@@ -32,10 +32,10 @@ namespace Cysaren.Shell
             switch (sortOrder)
             {
                 case SortOrder.Ascending:
-                    hdItem.fmt |= HDIFLAGS.HDF_SORTUP;
+                    hdItem.fmt = (hdItem.fmt & ~HDIFLAGS.HDF_SORTDOWN) | HDIFLAGS.HDF_SORTUP;
                     break;
                 case SortOrder.Descending:
-                    hdItem.fmt |= HDIFLAGS.HDF_SORTDOWN;
+                    hdItem.fmt = (hdItem.fmt & ~HDIFLAGS.HDF_SORTUP) | HDIFLAGS.HDF_SORTDOWN;
                     break;
                 default:
                     // Clears both arrow flags so the header shows no sort indicator for this
