@@ -540,7 +540,11 @@ namespace Cysaren.Shell
                     }
                     else
                     {
-                        FormatSelectionPath(ref m_Path);
+                        string m_Formatted = m_Path;
+                        if (FormatSelectionPath(ref m_Formatted))
+                        {
+                            m_Path = m_Formatted;
+                        }
                         index = IndexOf(m_Path);
                         if (index >= 0)
                         {

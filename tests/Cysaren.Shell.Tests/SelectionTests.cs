@@ -66,6 +66,17 @@ namespace Cysaren.Shell.Tests
         }
 
         [Fact]
+        public void TheEntryOfADeletedFolderIsRemoved()
+        {
+            Selection.AddPathToSelection(m_Tree["A/B"]);
+            string entry = Selection.ToArray()[0];
+            Directory.Delete(m_Tree["A/B"], true);
+
+            Selection.RemovePathFromSelection(entry);
+            Assert.Empty(Selection.ToArray());
+        }
+
+        [Fact]
         public void SizesFollowTheSelection()
         {
             int calculations = 0;
