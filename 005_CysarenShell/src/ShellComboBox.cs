@@ -382,8 +382,8 @@ namespace Cysaren.Shell
                     if (ShowDrives)
                         AddShellFolder(shellBrowser, ShellFolder.Drives, ListKind.FolderItems | ListKind.SpecialItems, true);
 
-                    // AddDesktopContent is called here and again by FullRefresh, so a full refresh
-                    // can list the desktop folders twice.
+                    // AddDesktopContent is called here and again by FullRefresh, which first removes
+                    // the non-persistent rows added here so each desktop folder is listed once.
                     AddDesktopContent();
                 }
         }
@@ -533,6 +533,7 @@ namespace Cysaren.Shell
             // between leaves updates suspended.
             BeginUpdate();
             RefreshPersistent();
+            RemoveNonPersistentItems();
             AddDesktopContent();
             // Only set the value if something was found, e.g. the last folder might be moved
             if (m_CurrentFolderIdList != null)
