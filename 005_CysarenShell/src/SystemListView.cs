@@ -217,7 +217,9 @@ namespace Cysaren.Shell
 				{
 					// Sorting uses the column assigned above. A negative value skips sorting and
 					// sets Sorting to None, which clears the arrows.
+					if (Sorting == SortOrder.None) Sorting = SortOrder.Ascending;
 					Sort();
+					UpdateColumnBitmaps();
 
 					// Make it a point to be able to see the selected order
 					if (SelectedItems.Count > 0) SelectedItems[0].EnsureVisible();

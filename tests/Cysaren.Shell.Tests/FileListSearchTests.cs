@@ -198,6 +198,11 @@ namespace Cysaren.Shell.Tests
             m_List.SortColumn = 0;
             Assert.Equal(SortOrder.Descending, m_List.Sorting);
             Assert.Equal(new[] { "d.TXT", "c.txt", "b.log", "a.txt" }, m_List.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
+
+            m_List.SortColumn = -1;
+            m_List.SortColumn = 0;
+            Assert.Equal(SortOrder.Ascending, m_List.Sorting);
+            Assert.Equal(new[] { "a.txt", "b.log", "c.txt", "d.TXT" }, m_List.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
         }
 
         [Fact]
