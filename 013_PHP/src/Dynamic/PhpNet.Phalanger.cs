@@ -202,9 +202,8 @@ public static object strchr(object instance, PhpStack stack)
 				string _haystack = PHP.Core.Convert.ObjectToString(stack.PeekValueUnchecked(1));
 				object _needle = (System.Object)stack.PeekValueUnchecked(2);
 				stack.RemoveFrame();
-				// The library result is returned unchanged, with no null-to-false mapping, so a
-				// miss reaches the script as whatever Strchr returns.
-				return PHP.Library.PhpStrings.Strchr(_haystack, _needle);
+				// Null from Strchr becomes false, the same as in strstr.
+				return PHP.Library.PhpStrings.Strchr(_haystack, _needle) ?? (object)false;
 			}
         default: PhpException.InvalidArgumentCount(null, "strchr"); return null;}
 	}
