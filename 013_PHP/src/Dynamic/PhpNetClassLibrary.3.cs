@@ -986,7 +986,7 @@ namespace PHP.Dynamic {
                         int port = (int) Core.Convert.ObjectToInteger((stack.PeekValueUnchecked(2)));
                         // The reference is captured before RemoveFrame, because it cannot be
                         // reached from the frame once the frame is removed.
-                        PhpReference scope_errno_ref = stack.PeekReferenceUnchecked(2);
+                        PhpReference scope_errno_ref = stack.PeekReferenceUnchecked(3);
                         stack.RemoveFrame();
                         int scope_errno;
                         // The result is held in tmp_result so that the out values can be written
@@ -1002,9 +1002,9 @@ namespace PHP.Dynamic {
                     {
                         string domainName = (string) Core.Convert.ObjectToString((stack.PeekValueUnchecked(1)));
                         int port = (int) Core.Convert.ObjectToInteger((stack.PeekValueUnchecked(2)));
-                        PhpReference scope_errno_ref = stack.PeekReferenceUnchecked(2);
+                        PhpReference scope_errno_ref = stack.PeekReferenceUnchecked(3);
                         int scope_errno;
-                        PhpReference scope_errstr_ref = stack.PeekReferenceUnchecked(3);
+                        PhpReference scope_errstr_ref = stack.PeekReferenceUnchecked(4);
                         stack.RemoveFrame();
                         string scope_errstr;
                         object tmp_result = (Sockets.OpenPersistent(domainName, port, out scope_errno, out scope_errstr));
@@ -1017,9 +1017,9 @@ namespace PHP.Dynamic {
                     {
                         string domainName = (string) Core.Convert.ObjectToString((stack.PeekValueUnchecked(1)));
                         int port = (int) Core.Convert.ObjectToInteger((stack.PeekValueUnchecked(2)));
-                        PhpReference scope_errno_ref = stack.PeekReferenceUnchecked(2);
+                        PhpReference scope_errno_ref = stack.PeekReferenceUnchecked(3);
                         int scope_errno;
-                        PhpReference scope_errstr_ref = stack.PeekReferenceUnchecked(3);
+                        PhpReference scope_errstr_ref = stack.PeekReferenceUnchecked(4);
                         // The timeout is read before RemoveFrame, like every other argument, and
                         // converted to double seconds.
                         double timeout = (double) Core.Convert.ObjectToDouble((stack.PeekValueUnchecked(5)));
@@ -1054,7 +1054,7 @@ namespace PHP.Dynamic {
                     {
                         string domainName = (string) Core.Convert.ObjectToString((stack.PeekValueUnchecked(1)));
                         int port = (int) Core.Convert.ObjectToInteger((stack.PeekValueUnchecked(2)));
-                        PhpReference errno_ref = stack.PeekReferenceUnchecked(2);
+                        PhpReference errno_ref = stack.PeekReferenceUnchecked(3);
                         stack.RemoveFrame();
                         int errno;
                         // The result is held in tmp_result so that errno can be assigned before
@@ -1068,9 +1068,9 @@ namespace PHP.Dynamic {
                     {
                         string domainName = (string) Core.Convert.ObjectToString((stack.PeekValueUnchecked(1)));
                         int port = (int) Core.Convert.ObjectToInteger((stack.PeekValueUnchecked(2)));
-                        PhpReference errno_ref = stack.PeekReferenceUnchecked(2);
+                        PhpReference errno_ref = stack.PeekReferenceUnchecked(3);
                         int errno;
-                        PhpReference errstr_ref = stack.PeekReferenceUnchecked(3);
+                        PhpReference errstr_ref = stack.PeekReferenceUnchecked(4);
                         stack.RemoveFrame();
                         string errstr;
                         PhpResource tmp_result = (Sockets.Open(domainName, port, out errno, out errstr));
@@ -1083,9 +1083,9 @@ namespace PHP.Dynamic {
                     {
                         string domainName = (string) Core.Convert.ObjectToString((stack.PeekValueUnchecked(1)));
                         int port = (int) Core.Convert.ObjectToInteger((stack.PeekValueUnchecked(2)));
-                        PhpReference errno_ref = stack.PeekReferenceUnchecked(2);
+                        PhpReference errno_ref = stack.PeekReferenceUnchecked(3);
                         int errno;
-                        PhpReference errstr_ref = stack.PeekReferenceUnchecked(3);
+                        PhpReference errstr_ref = stack.PeekReferenceUnchecked(4);
                         double timeout = (double) Core.Convert.ObjectToDouble((stack.PeekValueUnchecked(5)));
                         stack.RemoveFrame();
                         string errstr;
@@ -1099,9 +1099,9 @@ namespace PHP.Dynamic {
                     {
                         string domainName = (string) Core.Convert.ObjectToString((stack.PeekValueUnchecked(1)));
                         int port = (int) Core.Convert.ObjectToInteger((stack.PeekValueUnchecked(2)));
-                        PhpReference errno_ref = stack.PeekReferenceUnchecked(2);
+                        PhpReference errno_ref = stack.PeekReferenceUnchecked(3);
                         int errno;
-                        PhpReference errstr_ref = stack.PeekReferenceUnchecked(3);
+                        PhpReference errstr_ref = stack.PeekReferenceUnchecked(4);
                         double timeout = (double) Core.Convert.ObjectToDouble((stack.PeekValueUnchecked(5)));
                         // The sixth argument is converted to bool and passed as blockingMode; it
                         // is read before RemoveFrame like the others.
