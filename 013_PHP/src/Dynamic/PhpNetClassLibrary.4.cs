@@ -47,8 +47,8 @@ case 4:
 {
 var @hostname = (System.String)(PHP.Core.Convert.ObjectToString(stack.PeekValueUnchecked(1)));
 var @type = (PHP.Library.DnsRecordType)(PHP.Core.Convert.ObjectToInteger(stack.PeekValueUnchecked(2)));
-var @authns = (PHP.Core.PhpReference)(stack.PeekReferenceUnchecked(2));
-var @addtl = (PHP.Core.PhpReference)(stack.PeekReferenceUnchecked(3));
+var @authns = (PHP.Core.PhpReference)(stack.PeekReferenceUnchecked(3));
+var @addtl = (PHP.Core.PhpReference)(stack.PeekReferenceUnchecked(4));
 // The out arrays are written into the caller's references only after GetRecord returns. The
 // references were captured before RemoveFrame, so they stay usable after the frame is gone.
 stack.RemoveFrame();PHP.Core.PhpArray _authns;PHP.Core.PhpArray _addtl;var result = PHP.Library.Dns.GetRecord(@hostname, @type, out _authns, out _addtl); @authns.value = _authns; @addtl.value = _addtl;
