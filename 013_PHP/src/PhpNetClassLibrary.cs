@@ -774,7 +774,7 @@ namespace PHP
                         // the number of replacements can be written back into the caller's
                         // variable. Like every other argument, it is read before RemoveFrame
                         // discards the frame.
-                        PHP.Core.PhpReference countReference = stack.PeekReferenceUnchecked( 3 );
+                        PHP.Core.PhpReference countReference = stack.PeekReferenceUnchecked( 4 );
                         stack.RemoveFrame();
                         int count;
                         object result = PHP.Library.PhpStrings.Replace( search4, replace4, subject4, out count );
@@ -803,7 +803,7 @@ namespace PHP
                         // The count argument is taken by reference so the caller's variable can
                         // receive the replacement count. It is read before RemoveFrame, as all
                         // arguments are.
-                        PHP.Core.PhpReference countReference = stack.PeekReferenceUnchecked( 3 );
+                        PHP.Core.PhpReference countReference = stack.PeekReferenceUnchecked( 4 );
                         stack.RemoveFrame();
                         int count;
                         object result = PHP.Library.PhpStrings.ReplaceInsensitively( search4, replace4, subject4, out count );
