@@ -294,7 +294,7 @@ namespace StyleGuard
                         int start = Util.IsWordLaunched() ? ScriptHelper.GetSelectionEndPosition(this) : -1;
                         int closest = FindClosestMatchIndexForLocation(start, false);
                         closest = Math.Max(closest, 0);
-                        if (closest < arrMatches.Count)
+                        if (arrMatches != null && closest < arrMatches.Count)
                         {
                             visibleMatchIndex = closest;
                             ScrollVisibleMatchIntoView();
@@ -564,6 +564,13 @@ namespace StyleGuard
             NSAutoreleasePool autoreleasePool = new NSAutoreleasePool();
 
             UpdateFileDownloadStatus(true);
+
+            if (e.Cancelled || e.Error != null)
+            {
+                Console.WriteLine("[ERROR] StyleCollection file download did not complete. " + e.UserState + (e.Error != null ? " " + e.Error.Message : string.Empty));
+                autoreleasePool.Release();
+                return;
+            }
 
             Console.WriteLine("[INFO] StyleCollection file download completed. " + e.UserState);
             Console.WriteLine(Path.Combine(Path.GetTempPath(), (string)e.UserState));
