@@ -443,7 +443,7 @@ namespace StyleGuard
 					string strMessage = "StyleGuard is currently disabled.";
 
 					StringBuilder sb = new StringBuilder();
-					sb.Append(string.Format("<html xmlns='http://www.w3.org/1999/xhtml'><head><script type='text/javascript' src='{0}/script.js'></script><script type='text/javascript' src='http://code.jquery.com/jquery-latest.min.js'></script><link href='{0}/styles.css' rel='stylesheet' type='text/css' /></head><body><div style='background-color:'>",
+					sb.Append(string.Format("<html xmlns='http://www.w3.org/1999/xhtml'><head><script type='text/javascript' src='{0}/script.js'></script><script type='text/javascript' src='https://code.jquery.com/jquery-latest.min.js'></script><link href='{0}/styles.css' rel='stylesheet' type='text/css' /></head><body><div style='background-color:'>",
 						this.dataStore.GetStoredValue(STR_DATA_PATH_KEY)));
 
 					sb.Append("<div style='border:1px solid #ddd; padding:15px 0 15px 0;text-align:center'><b>" + strMessage + "</b></div>");
