@@ -378,6 +378,7 @@ namespace StyleGuard
 			int[] itemsToRemove = new int[matches.Count];
 			int itr = 0;
 			AdjustedMatchItem last = null;
+			int lastIdx = -1;
 			for (int i = 0; i < matches.Count; i++)
 			{
 				AdjustedMatchItem ami = matches[i];
@@ -385,13 +386,13 @@ namespace StyleGuard
 				{
 					if (ami.Length > last.Length)
 					{
-						itemsToRemove[itr] = i - 1;
+						itemsToRemove[itr] = lastIdx;
 					}
 					else if (ami.Length == last.Length)
 					{
 						if (ami.Match.suggestion.Length > last.Match.suggestion.Length)
 						{
-							itemsToRemove[itr] = i - 1;
+							itemsToRemove[itr] = lastIdx;
 						}
 						else
 						{
@@ -403,9 +404,15 @@ namespace StyleGuard
 						itemsToRemove[itr] = i;
 					}
 					itr++;
+					if (itemsToRemove[itr - 1] == i)
+					{
+						continue;
+					}
 				}
 				last = ami;
+				lastIdx = i;
 			}
+			Array.Sort(itemsToRemove, 0, itr);
 			for (int i = itr - 1; i >= 0; i--)
 			{
 				matches.RemoveAt(itemsToRemove[i]);
