@@ -48,13 +48,13 @@ namespace StyleGuard
 						comments[l].s += delta;
 					}
 				}
-				// Deletions after the match move by one character, not by delta.
+				// Deletions after the match move by delta.
 				for( int l = 0; l < deletions.Count; ++l )
 				{
 					if( deletions[l].s >= end )
 					{
-						++deletions[l].s;
-						++deletions[l].e;
+						deletions[l].s += delta;
+						deletions[l].e += delta;
 					}
 				}
 			}
