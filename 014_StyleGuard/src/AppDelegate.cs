@@ -398,6 +398,12 @@ namespace StyleGuard
                                                             iStart = oCount;
                                                             shouldProcessParaText = true;
                                                         }
+                                                        else if (nCount < oCount)
+                                                        {
+                                                            // Paragraphs removed from the end of the document: process the whole new list
+                                                            iStart = -1; iEnd = -1;
+                                                            shouldProcessParaText = true;
+                                                        }
                                                     } // if (listPara != null)
                                                     // Past this point shouldUpdateCounts means
                                                     // "paragraphs need processing". It decides below
@@ -540,6 +546,7 @@ namespace StyleGuard
             {
                 // Stored contexts from before the collection change are not reused.
                 IsContextValid = false;
+                dictContext.Clear();
                 StyleGuardSystem.Init(API_KEY, dataStore, this, true);
                 ProcessDocument.BuildSearchDictionary();
                 // Clear the ref combo box
@@ -548,8 +555,14 @@ namespace StyleGuard
                 // While set, TimerFired skips reading the document, so both do not process text at
                 // once.
                 IsProcessingText = true;
-                ProcessParagraphs();
-                IsProcessingText = false;
+                try
+                {
+                    ProcessParagraphs();
+                }
+                finally
+                {
+                    IsProcessingText = false;
+                }
                 refTable.ReloadData();
                 indexTable.ReloadData();
                 SafeShowMatchHtml(true);
@@ -693,6 +706,7 @@ namespace StyleGuard
 						else
 						{
 							Console.WriteLine("[ERROR] ImportParagraphs(listOld): NOT Found change at pMid {2}; (pStart = {0}; pEnd = {1}); n = {3}, s = {4}, e = {5}", pStart, pEnd, pMid, para.n, para.s, para.e);
+							result = null;
 						}
 					}
 					// Used when the incremental path was skipped or could not build a list.
