@@ -304,10 +304,10 @@ rValue", true);
               " repeat with j from 1 to countPara" + Environment.NewLine +
               " set para to paragraph j of textObject" + Environment.NewLine +
               " set pstart to start of content of text object of para" + Environment.NewLine +
-              " set end of paraStartEnd to pstart & \";\" " + Environment.NewLine +
+              " set paraStartEnd to paraStartEnd & pstart & \";\" " + Environment.NewLine +
               " if (j = countPara) then" + Environment.NewLine +
               " set pend to end of content of text object of para" + Environment.NewLine +
-              " set end of paraStartEnd to pend & \";\"" + Environment.NewLine +
+              " set paraStartEnd to paraStartEnd & pend & \";\"" + Environment.NewLine +
               " end if" + Environment.NewLine +
               " end repeat" + Environment.NewLine +
               " end if" + Environment.NewLine +
