@@ -60,10 +60,10 @@ namespace StyleGuard
 		/// <returns>The app root directory.</returns>
 		public static string GetAppRootDirectory()
 		{
-			// CodeBase is a file URI, so the directory returned keeps the URI form rather than
-			// being a plain file system path.
+			// CodeBase is a file URI, so it is converted to a plain file system path before the
+			// directory is taken.
 			string aCodeBase = Assembly.GetExecutingAssembly().GetName().CodeBase;
-			string moduleDirectory = Path.GetDirectoryName(aCodeBase);
+			string moduleDirectory = Path.GetDirectoryName(new Uri(aCodeBase).LocalPath);
 			return moduleDirectory;
 		}
 
@@ -184,14 +184,14 @@ namespace StyleGuard
 			int		newLength		= -1;
 
 			// Trimming happens only when the last character differs from the last character of
-			// endPattern; the cut keeps text up to the end of the first occurrence, e.g. "{a}}xx"
+			// endPattern; the cut keeps text up to the end of the last occurrence, e.g. "{a}}xx"
 			// with "}}" becomes "{a}}".
 			if( strJSON[strLength] != endPattern[ endPatternLength - 1] )
 			{
 				int stringPosition;
 				// A match at position zero is ignored, so the string is left unchanged in that
 				// case.
-				if( (stringPosition = strJSON.IndexOf (endPattern))  > 0)
+				if( (stringPosition = strJSON.LastIndexOf (endPattern))  > 0)
 					newLength = stringPosition + endPatternLength;
 			}
 
