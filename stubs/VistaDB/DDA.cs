@@ -1,5 +1,5 @@
 // Replaces the direct data access (DDA) interface of the VistaDB engine, namespace VistaDB.DDA: the engine's entry
-// point, databases, table schemas and table cursors, with the members 001 calls. The work is done by SQLite
+// point, databases, table schemas and table cursors, with the members FTMDotNetServices calls. The work is done by SQLite
 // (Microsoft.Data.Sqlite): a database is one SQLite file, a table one SQLite table, an index one SQLite index.
 // Text compares by code point. The file is not encrypted: its password is kept as a salted hash and checked.
 // Arguments the program always passes alike and that SQLite has no use for are taken and not used: the

@@ -1,4 +1,4 @@
-// Replaces the types of the VistaDB engine's VistaDB namespace that 001 uses: the column types, the open modes
+// Replaces the types of the VistaDB engine's VistaDB namespace that FTMDotNetServices uses: the column types, the open modes
 // and a field's value. The numbers of VistaDBType are this replacement's own; a host passing types as integers
 // takes them from here.
 using System;

@@ -1,4 +1,4 @@
-// Plain stand-in for Microsoft Word, a host program that can't run here, which StyleGuard (014) watches and edits
+// Plain stand-in for Microsoft Word, a host program that can't run here, which StyleGuard watches and edits
 // through AppleScript. It holds one text document (see Document), or none, and answers on a local socket the scripts
 // of the app's ScriptHelper, which the Apple side on Linux forwards (stubs/gsshim/AppleEvents.m tells the protocol: the
 // script in, one JSON document out). Each script is known by its own wording and parameters and answered from the

@@ -1,5 +1,5 @@
 /*
- * AppleEvents.m - stands in, on Linux, for the parts of macOS that StyleGuard (014) uses to
+ * AppleEvents.m - stands in, on Linux, for the parts of macOS that StyleGuard uses to
  * talk to Microsoft Word and that GNUstep leaves empty or lacks:
  *
  *   NSAppleScript          initWithSource:, executeAndReturnError: (GNUstep's class is empty).
@@ -24,7 +24,7 @@
  * When nothing answers, the script fails as AppleScript does when the application can't be
  * reached (-600, "Application isn't running.").
  *
- * Built into libgsshim.so with gsshim.c by 003_Selnebex/Selnebex.csproj.
+ * Built into libgsshim.so with gsshim.c by Selnebex/Selnebex.csproj.
  */
 
 #import <Foundation/Foundation.h>

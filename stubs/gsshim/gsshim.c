@@ -2,7 +2,7 @@
  * gsshim.c - stands in for the objc_msgSend family and object_getClass of Apple's
  * Objective-C runtime (/usr/lib/libobjc.dylib), which the GNU Objective-C runtime
  * (libobjc.so.4, GCC flavour) lacks: it only offers objc_msg_lookup() and
- * objc_msg_lookup_super().  Selnebex (003_Selnebex) loads this library in place of
+ * objc_msg_lookup_super().  Selnebex (Selnebex) loads this library in place of
  * libobjc on Linux; it is linked against GNUstep Base and GUI, so loading it also
  * brings Foundation and AppKit.
  *
@@ -17,7 +17,7 @@
  *   object_getClass(id)                                 the isa word, Nil for nil
  *   gsshim_version()                                    sanity check
  *
- * Built by 003_Selnebex/Selnebex.csproj (target BuildGsShim):
+ * Built by Selnebex/Selnebex.csproj (target BuildGsShim):
  *   gcc -shared -fPIC -O2 -o libgsshim.so gsshim.c \
  *       -Wl,--no-as-needed -lgnustep-gui -lgnustep-base -lobjc
  * --no-as-needed keeps the DT_NEEDED entries, so dlopen() of this library also

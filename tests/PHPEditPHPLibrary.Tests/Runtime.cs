@@ -5,7 +5,7 @@ using Xunit;
 
 namespace PHPEditPHPLibrary.Tests {
     /// <summary>
-    /// Calls the 009 entry points as the PHP runtime does, and looks at locks from another thread.
+    /// Calls the PHPEditPHPLibrary.Dynamic entry points as the PHP runtime does, and looks at locks from another thread.
     /// </summary>
     static class Runtime {
         public static object Call(Func<object, PhpStack, object> entryPoint, params object[] args) {
