@@ -131,8 +131,8 @@ internal static class Marshal
                     }
                     encStruct.Append("}");
                     var foreignType = new FfiType(TypeKind.Struct, ffiTypes);
-                    var encoding1 = encStruct.ToString();
-                    descriptor = SystemStructDescriptor.Create(underlyingType, encoding1, size, foreignType);
+                    var structEncoding = encStruct.ToString();
+                    descriptor = SystemStructDescriptor.Create(underlyingType, structEncoding, size, foreignType);
                 }
                 var convertFromManagedMethod = type.GetConverter(underlyingType);
                 ConvertFromManagedDelegate convertFromManaged = convertFromManagedMethod != null
