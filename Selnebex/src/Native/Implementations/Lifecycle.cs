@@ -45,7 +45,7 @@ internal static class Lifecycle
     /// Gives the class DeallocInterceptor as dealloc and keeps the implementation it had (its
     /// own exported managed dealloc, or the inherited one) in _implementations.
     /// </summary>
-    internal static unsafe void IntercepDeallocFor(nint cls, string name)
+    internal static unsafe void InterceptDeallocFor(nint cls, string name)
     {
         var deallocSelector = DeallocSelector.Value;
         if (name == "NSObject")

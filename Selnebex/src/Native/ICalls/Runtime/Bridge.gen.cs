@@ -118,7 +118,7 @@ internal static class Bridge
             Logger.Debug(LoggerDomains.GENERAL, "Called ICalls.Runtime.Bridge.InterceptDeallocFor " + name);
         }
 
-        Implementations.Lifecycle.IntercepDeallocFor(cls.NativePointer, name);
+        Implementations.Lifecycle.InterceptDeallocFor(cls.NativePointer, name);
     }
 
     private record struct IVarDescriptor(SelnebexTypeDescriptor TypeDescriptor, string Name);
