@@ -194,8 +194,7 @@ internal static class SupportObjC
             if (nest == 0 && c == end)
             {
                 // Measured from the start index, so the end character itself is not included.
-                var result = i - index;
-                return result;
+                return i - index;
             }
 
             switch (c)

@@ -63,12 +63,11 @@ internal static class Bridge
             {
                 var typeDescriptor = Implementations.Marshal.GetDescriptor(ivarType, null);
 
-                var temp = ivarSizeSum;
                 // Alignment is stored as a power of two, so the mask is 2^Alignment - 1; with
                 // alignment 3 (8 bytes) and a running sum of 4, the mask is 7 and 4 rounds up to 8
                 // before the size is added.
                 var alignmentMask = ((nuint)1 << typeDescriptor.Alignment) - 1;
-                ivarSizeSum = (temp + alignmentMask) & ~alignmentMask;
+                ivarSizeSum = (ivarSizeSum + alignmentMask) & ~alignmentMask;
                 ivarSizeSum += (nuint)typeDescriptor.Size;
 
                 var ivarName = ivarNames[i];

@@ -34,8 +34,7 @@ internal class SelnebexClassDescriptor
     private static object MarshalFromNative(SelnebexTypeDescriptor descriptor, object target)
     {
         // The native value must be boxed as an IntPtr, or the cast throws.
-        var obj = ObjectiveCRuntime.GetInstanceInternal(descriptor.Type, (IntPtr)target, ObjectiveCRuntime.RetrievalMode.Strict);
-        return obj;
+        return ObjectiveCRuntime.GetInstanceInternal(descriptor.Type, (IntPtr)target, ObjectiveCRuntime.RetrievalMode.Strict);
     }
 
     private static object MarshalToNative(SelnebexTypeDescriptor descriptor, object target)

@@ -35,8 +35,7 @@ internal class SelnebexIdDescriptor
     private static object MarshalFromNative(SelnebexTypeDescriptor descriptor, object target)
     {
         // The descriptor type drives the lookup, so each managed type needs its own descriptor.
-        var obj = ObjectiveCRuntime.GetInstanceInternal(descriptor.Type, (IntPtr)target, ObjectiveCRuntime.RetrievalMode.Strict);
-        return obj;
+        return ObjectiveCRuntime.GetInstanceInternal(descriptor.Type, (IntPtr)target, ObjectiveCRuntime.RetrievalMode.Strict);
     }
 
     private static object MarshalToNative(SelnebexTypeDescriptor descriptor, object target)
