@@ -31,7 +31,7 @@ namespace Selnebex.Foundation
 
 		public static Selnebex.Foundation.NSUserNotificationAction ActionWithIdentifierTitle(Selnebex.Foundation.NSString identifier, Selnebex.Foundation.NSString title)
 		{
-			return ObjectiveCRuntime.SendMessage<Selnebex.Foundation.NSUserNotificationAction>((Selnebex.IManagedWrapper)NSUserNotificationActionClass, "actionWithIdentifier:title:", identifier, title);
+			return ObjectiveCRuntime.SendMessage<Selnebex.Foundation.NSUserNotificationAction>(NSUserNotificationActionClass, "actionWithIdentifier:title:", identifier, title);
 		}
 
 		#endregion
