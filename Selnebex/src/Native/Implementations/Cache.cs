@@ -115,8 +115,8 @@ internal static class Cache
             existingGcHandlePtr = oldGcHandlePtr;
             return gcHandlePtr;
         });
-        // The old handle is freed only after the new one is stored, so a concurrent lookup never
-        // sees a freed handle.
+        // The old handle is freed only after the new one is stored, and under the lock a lookup
+        // holds while it reads a handle, so a concurrent lookup never sees a freed handle.
         if (existingGcHandlePtr != IntPtr.Zero)
         {
             DestroyInstance(existingGcHandlePtr);
