@@ -124,7 +124,7 @@ namespace Selnebex.WebKit {
    if (WebViewDecidePolicyForNavigationActionDecisionHandler_callback != null) {
     WebViewDecidePolicyForNavigationActionDecisionHandler_callback(webView, navigationAction, delegate (WKNavigationActionPolicy policy) { decisionHandler_wrapper(policy); });
    } else {
-    decisionHandler_wrapper((WKNavigationActionPolicy)WKNavigationActionPolicy.WKNavigationActionPolicyAllow);
+    decisionHandler_wrapper(WKNavigationActionPolicy.WKNavigationActionPolicyAllow);
    }
   }
 

@@ -32,7 +32,7 @@ namespace Selnebex.WebKit {
     if (this.Body == null) {
      return null;
     }
-    return (Selnebex.Foundation.NSNumber)this.Body.CastTo<Selnebex.Foundation.NSNumber>();
+    return this.Body.CastTo<Selnebex.Foundation.NSNumber>();
    }
   }
 
@@ -44,7 +44,7 @@ namespace Selnebex.WebKit {
     if (this.Body == null) {
      return null;
     }
-    return (Selnebex.Foundation.NSString)this.Body.CastTo<Selnebex.Foundation.NSString>();
+    return this.Body.CastTo<Selnebex.Foundation.NSString>();
    }
   }
 
@@ -56,7 +56,7 @@ namespace Selnebex.WebKit {
     if (this.Body == null) {
      return null;
     }
-    return (Selnebex.Foundation.NSDate)this.Body.CastTo<Selnebex.Foundation.NSDate>();
+    return this.Body.CastTo<Selnebex.Foundation.NSDate>();
    }
   }
 
@@ -68,7 +68,7 @@ namespace Selnebex.WebKit {
     if (this.Body == null) {
      return null;
     }
-    return (Selnebex.Foundation.NSArray)this.Body.CastTo<Selnebex.Foundation.NSArray>();
+    return this.Body.CastTo<Selnebex.Foundation.NSArray>();
    }
   }
 
@@ -80,7 +80,7 @@ namespace Selnebex.WebKit {
     if (this.Body == null) {
      return null;
     }
-    return (Selnebex.Foundation.NSDictionary)this.Body.CastTo<Selnebex.Foundation.NSDictionary>();
+    return this.Body.CastTo<Selnebex.Foundation.NSDictionary>();
    }
   }
 

@@ -147,7 +147,7 @@ namespace Selnebex.WebKit
 		{
 			// A class method, so the message goes to WKWebViewClass; it answers for the scheme
 			// alone, with no instance or configuration involved.
-			return (bool) WKWebViewClass.SendMessage<bool>("handlesURLScheme:", urlScheme);
+			return WKWebViewClass.SendMessage<bool>("handlesURLScheme:", urlScheme);
 		}
 
 		#endregion
@@ -671,7 +671,7 @@ namespace Selnebex.WebKit
 					NSNumber value = this.ValueForKey<NSNumber>(KEY_DRAWSBACKGROUND);
 					if (value != null)
 					{
-						return (bool) value.BoolValue;
+						return value.BoolValue;
 					}
 				}
 				catch

@@ -98,19 +98,19 @@ namespace Selnebex.WebKit {
 		}
 		
 		public void FetchDataRecordsOfTypesCompletionHandler(NSSet dataTypes, System.Action<NSArray> completionHandler) {
-			var completionHandler_block = ObjectiveCRuntime.CreateBlock((Delegate) completionHandler);
+			var completionHandler_block = ObjectiveCRuntime.CreateBlock(completionHandler);
 			this.SendMessage("fetchDataRecordsOfTypes:completionHandler:", dataTypes, completionHandler_block);
 			completionHandler_block.Dispose();
 		}
 		
 		public void RemoveDataOfTypesForDataRecordsCompletionHandler(NSSet dataTypes, NSArray dataRecords, System.Action completionHandler) {
-			var completionHandler_block = ObjectiveCRuntime.CreateBlock((Delegate) completionHandler);
+			var completionHandler_block = ObjectiveCRuntime.CreateBlock(completionHandler);
 			this.SendMessage("removeDataOfTypes:forDataRecords:completionHandler:", dataTypes, dataRecords, completionHandler_block);
 			completionHandler_block.Dispose();
 		}
 		
 		public void RemoveDataOfTypesModifiedSinceCompletionHandler(NSSet websiteDataTypes, NSDate date, System.Action completionHandler) {
-			var completionHandler_block = ObjectiveCRuntime.CreateBlock((Delegate) completionHandler);
+			var completionHandler_block = ObjectiveCRuntime.CreateBlock(completionHandler);
 			this.SendMessage("removeDataOfTypes:modifiedSince:completionHandler:", websiteDataTypes, date, completionHandler_block);
 			completionHandler_block.Dispose();
 		}
