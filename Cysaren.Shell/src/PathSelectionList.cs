@@ -322,8 +322,8 @@ namespace Cysaren.Shell
         [DescriptionAttribute("Returns the CheckState for the passed path.")]
         public CheckState IsPathSelected(string aPath)
         {
-            bool inTemp = false;
-            return PathSelected(aPath, out inTemp);
+            bool bIsSubItemOf = false;
+            return PathSelected(aPath, out bIsSubItemOf);
         }
 
         internal CheckState IsItemIDListSelected(ItemIdList aPIDL)
@@ -406,7 +406,7 @@ namespace Cysaren.Shell
                 }
                 // Uses the same check state as PathSelected, so link resolution and formatting
                 // stay consistent.
-                CheckState m_Check = PathSelected(p_Path, out var inTemp);
+                CheckState m_Check = PathSelected(p_Path, out var bIsSubItemOf);
                 if (m_Check == CheckState.Checked)
                 {
                     return;

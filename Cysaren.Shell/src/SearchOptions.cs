@@ -56,13 +56,13 @@ namespace Cysaren.Shell
 		/// </summary>
 		public bool IsInInterval(DateTime p_DateTime)
 		{
-			bool p = true;
+			bool inInterval = true;
 			if (m_MinTime.HasValue)
-				p &= p_DateTime.Ticks > m_MinTime.Value.Ticks;
+				inInterval &= p_DateTime.Ticks > m_MinTime.Value.Ticks;
 
 			if (m_MaxTime.HasValue)
-				p &= p_DateTime.Ticks < m_MaxTime.Value.Ticks;
-			return p;
+				inInterval &= p_DateTime.Ticks < m_MaxTime.Value.Ticks;
+			return inInterval;
 		}
 
 		public DateTime Min

@@ -367,17 +367,17 @@ namespace Cysaren.Shell {
 
 				// A count of 0 is the desktop root, which has no parent, so it becomes the folder
 				// instead of the object.
-				int lItemIDInter = value.Count;
-				if (lItemIDInter == 0) {
+				int lItemIdCount = value.Count;
+				if (lItemIdCount == 0) {
 					this.SpecialFolder = ShellFolder.Desktop;
 					return;
 				}
 
 				// For a list of 3 entries, entries 0–1 become the folder and entry 2 becomes the
 				// active object.
-				this.FolderIdList = value.GetPart( 0, lItemIDInter - 1 );
+				this.FolderIdList = value.GetPart( 0, lItemIdCount - 1 );
 				// The folder is set first because assigning FolderIdList clears the object.
-				this.ItemIdList = value.GetPart( lItemIDInter - 1, 1 );
+				this.ItemIdList = value.GetPart( lItemIdCount - 1, 1 );
 				return;
 			} // end set
 		} // end property
@@ -985,7 +985,7 @@ namespace Cysaren.Shell {
 			// A null item pointer asks the folder for the header text.
 			IntPtr ptr = Header ? IntPtr.Zero : m_ItemIdList.Win32Ptr;
 
-			using (ChangeErrorMode xyz = new ChangeErrorMode(ErrorModes.FailCriticalErrors) ) {
+			using (ChangeErrorMode errorMode = new ChangeErrorMode(ErrorModes.FailCriticalErrors) ) {
 				if (ShellFolder2 == null) return "";
 				ShellDetails details;
 				int result = ShellFolder2.GetDetailsOf( ptr, Column, out details );
@@ -1254,7 +1254,7 @@ namespace Cysaren.Shell {
 			IQueryInfo IInfoTip = GetUIObject( ShellApi.IID_IQueryInfo ) as IQueryInfo;
 			if (IInfoTip == null) { return ""; }
 
-			using (ChangeErrorMode xyz = new ChangeErrorMode(ErrorModes.FailCriticalErrors)) {
+			using (ChangeErrorMode errorMode = new ChangeErrorMode(ErrorModes.FailCriticalErrors)) {
 				if (IInfoTip == null || !ShellApi.Succeeded( IInfoTip.GetInfoTip( 0, ref info ) )) { return ""; }
 				return info;
 			} // end using
@@ -1495,8 +1495,8 @@ namespace Cysaren.Shell {
 			if (pPath == null) { throw new ArgumentNullException("pPath"); }
 			try {
 				return ShellApi.GetLinkTarget( pPath );
-			} catch (NotImplementedException xyz) {
-				Debug.WriteLine(xyz.Message);
+			} catch (NotImplementedException lNotImplementedException) {
+				Debug.WriteLine(lNotImplementedException.Message);
 			} catch (InvalidComObjectException lObjectException) {
 				Debug.WriteLine(lObjectException.Message);
 			}
@@ -1516,7 +1516,7 @@ namespace Cysaren.Shell {
 			ulong Fetched;
 
 			if ( m_EnumObjects == null ) {
-				using (ChangeErrorMode xyz = new ChangeErrorMode(this.m_ErrorMode) ) {
+				using (ChangeErrorMode errorMode = new ChangeErrorMode(this.m_ErrorMode) ) {
 					int ReturnValue = ShellFolder1.EnumObjects(this.WindowHandle, SHCONTF.SHCONTF_FOLDERS | SHCONTF.SHCONTF_NONFOLDERS | SHCONTF.SHCONTF_INCLUDEHIDDEN, out m_EnumObjects);
 					if (!ShellApi.Succeeded(ReturnValue)) { return false; }
 					if (m_EnumObjects == null) { return false; }
@@ -1540,8 +1540,8 @@ namespace Cysaren.Shell {
 						return true;
 					} // end if
 				} // end while
-			} catch ( AccessViolationException xyz ) {
-				Debug.WriteLine( xyz );
+			} catch ( AccessViolationException lAccessViolationException ) {
+				Debug.WriteLine( lAccessViolationException );
 				// After an access violation, one more item is taken without filtering.
 				if ((ShellApi.Succeeded( m_EnumObjects.Next( 1, out lPidl, out Fetched ) ))) {
 					this.ItemIdList = new ItemIdList(lPidl);
@@ -1689,9 +1689,9 @@ namespace Cysaren.Shell {
 			} // end using
 
 			// what was the latest command ?
-			StringBuilder tt = new StringBuilder( 260 );
-			icm.GetCommandString( id-1, GCS.GCS_VERBW, 0, tt, 260 );
-			command = tt.ToString();
+			StringBuilder verb = new StringBuilder( 260 );
+			icm.GetCommandString( id-1, GCS.GCS_VERBW, 0, verb, 260 );
+			command = verb.ToString();
 
 			if (!this.OnBeforeShellCommand(command)) { // wants to overwrite default method
 				return String.Empty;
@@ -1830,7 +1830,7 @@ namespace Cysaren.Shell {
 			// A pending result still allows extraction to be tried.
 			if (ShellApi.Succeeded(ReturnValue) || ReturnValue == unchecked((int)0x8000000A) /* E_PENDING */) {
 
-				using (ChangeErrorMode xyz = new ChangeErrorMode(ErrorModes.FailCriticalErrors) ) {
+				using (ChangeErrorMode errorMode = new ChangeErrorMode(ErrorModes.FailCriticalErrors) ) {
 					IntPtr lBitmapIntPtr = IntPtr.Zero;
 
 					// When a provider exists, it is used in place of Extract.
@@ -1903,7 +1903,7 @@ namespace Cysaren.Shell {
 			//Shell folder overlay index
 			IShellIconOverlay IShellIO = ShellFolder1 as IShellIconOverlay;
 			if (IShellIO != null) {
-				using (ChangeErrorMode xyz = new ChangeErrorMode(ErrorModes.FailCriticalErrors)) {
+				using (ChangeErrorMode errorMode = new ChangeErrorMode(ErrorModes.FailCriticalErrors)) {
 					try {
 
                         int IconIndex;
