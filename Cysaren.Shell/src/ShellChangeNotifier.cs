@@ -42,7 +42,7 @@ namespace Cysaren.Shell
         /// </summary>
         private NotificationEvents PrevEvent;
         private ItemIdList PrevPidl1;
-        private int PrevTrickCount;
+        private int PrevTickCount;
 
         private PathCollection m_Directories = new PathCollection();
 
@@ -295,7 +295,7 @@ namespace Cysaren.Shell
             if (((Event & (NotificationEvents.AssociationChange | NotificationEvents.ImageListChange)) == 0) &&
                 (PrevEvent == Event) &&
                 (ShellApi.Desktop.CompareIDs(0, pidls.pidl1, PrevPidl1.Win32Ptr) == 0) &&
-                ((Environment.TickCount - PrevTrickCount) < 2500))
+                ((Environment.TickCount - PrevTickCount) < 2500))
             {
                 return;
             }
@@ -328,7 +328,7 @@ namespace Cysaren.Shell
             // Only the item copy is kept for the next comparison; the earlier copy is not disposed
             // here.
             PrevPidl1 = new ItemIdList(Pidl1);
-            PrevTrickCount = Environment.TickCount;
+            PrevTickCount = Environment.TickCount;
 
             // A handler that pumps messages could cause events to re-enter; those nested events
             // are dropped instead of dispatched.

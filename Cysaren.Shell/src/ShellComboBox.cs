@@ -361,19 +361,19 @@ namespace Cysaren.Shell
                 using (ShellBrowser shellBrowser = new ShellBrowser())
                 {
                     shellBrowser.FileSystemOnly = m_FileSystemOnly;
-                    List<ItemIdList> p_PIDLList = new List<ItemIdList>();
-                    GetPersistentItems(ref p_PIDLList);
+                    List<ItemIdList> pidlList = new List<ItemIdList>();
+                    GetPersistentItems(ref pidlList);
                     // Sorting uses ItemIdList's own comparison, so the order of the special
                     // folders follows that type, not the order they were collected.
-                    p_PIDLList.Sort();
+                    pidlList.Sort();
 
                     // add all elements
-                    foreach (ItemIdList p_PIDL in p_PIDLList)
+                    foreach (ItemIdList pidl in pidlList)
                     {
-                        shellBrowser.AbsoluteItemIdList = p_PIDL;
+                        shellBrowser.AbsoluteItemIdList = pidl;
                         // Indent 1 places each special folder one level under the Desktop root at
                         // indent 0; all are persistent so RemoveNonPersistentItems keeps them.
-                        ShellComboItem newItem = new ShellComboItem(p_PIDL, shellBrowser.GetShellObjectName(), 1, true);
+                        ShellComboItem newItem = new ShellComboItem(pidl, shellBrowser.GetShellObjectName(), 1, true);
                         Items.Add(newItem);
                     }
 

@@ -192,13 +192,13 @@ namespace Cysaren.Shell
     /// <summary>
     /// Create a new instance of <see cref="OperationEventArgs"/>.
     /// </summary>
-    /// <param name="p_ShellListView"></param>
+    /// <param name="p_ShellControl"></param>
     /// <param name="p_Operation"></param>
     /// <param name="p_AffectedObjects"></param>
     /// <param name="p_Destination"></param>
-    internal OperationEventArgs(IShellControl p_ShellListView, ShellOperation p_Operation, PathCollection p_AffectedObjects, string p_Destination)
+    internal OperationEventArgs(IShellControl p_ShellControl, ShellOperation p_Operation, PathCollection p_AffectedObjects, string p_Destination)
     {
-      m_ShellControl = p_ShellListView;
+      m_ShellControl = p_ShellControl;
       m_Operation = p_Operation;
       m_AffectedObjects = p_AffectedObjects;
       m_Destination = p_Destination;
