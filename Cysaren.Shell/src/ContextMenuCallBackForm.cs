@@ -23,7 +23,7 @@ namespace Cysaren.Shell
 				case ShellApi.WM.MENUCHAR:
 					if( m_ShellContextMenu != null )
 					{
-						m_ShellContextMenu.HandleMenuMsg((int)message.Msg, message.WParam.ToInt32(),
+						m_ShellContextMenu.HandleMenuMsg(message.Msg, message.WParam.ToInt32(),
 						                                 message.LParam.ToInt32());
 					}
 					break;
@@ -35,8 +35,8 @@ namespace Cysaren.Shell
 			{
 				// Draw and measure messages are not passed to the base form, so the shell menu's
 				// drawing is not overwritten.
-				if( (int)message.Msg !=
-				          43 /*WM_DRAWITEM*/ && (int)message.Msg !=
+				if( message.Msg !=
+				          43 /*WM_DRAWITEM*/ && message.Msg !=
 				          44 /*WM_MEASUREITEM*/ )
 				{
 					base.WndProc(ref message);
