@@ -36,8 +36,8 @@ namespace Cysaren.Shell
 				// Draw and measure messages are not passed to the base form, so the shell menu's
 				// drawing is not overwritten.
 				if( message.Msg !=
-				          43 /*WM_DRAWITEM*/ && message.Msg !=
-				          44 /*WM_MEASUREITEM*/ )
+				          (int)ShellApi.WM.DRAWITEM && message.Msg !=
+				          (int)ShellApi.WM.MEASUREITEM )
 				{
 					base.WndProc(ref message);
 				}

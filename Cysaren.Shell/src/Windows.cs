@@ -124,7 +124,7 @@ namespace Cysaren.Shell
         /// <summary>
         /// WM_USER is 0x0400, so this evaluates to 0x0410.
         /// </summary>
-        PBM_SETSTATE = (0x0400 + 16), // WM_USER + 16
+        PBM_SETSTATE = (VistaControl.WM_USER + 16),
     }
 
     enum VistaConstsButtonStyle : int
