@@ -305,8 +305,7 @@ namespace Cysaren.Shell
 		}
 		public PropertyDescriptorCollection GetProperties()
 		{
-			PropertyDescriptorCollection pdc = new PropertyDescriptorCollection(null); ;
-			return pdc;
+			return new PropertyDescriptorCollection(null);
 		}
 		#endregion
 
