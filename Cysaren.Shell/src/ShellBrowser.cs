@@ -1341,18 +1341,18 @@ namespace Cysaren.Shell {
 		}
 
 		public Object GetUIObject(Guid riid, ItemIdList[] pidls) {
-			IntPtr[] Fulls = new IntPtr[pidls.Length];
+			IntPtr[] pidlPointers = new IntPtr[pidls.Length];
 
 			{
 				int i = 0;
 				foreach (ItemIdList pidl in pidls) {
 					// Null entries are passed as zero pointers.
-					Fulls[i++] = (pidl != null) ? pidl.Win32Ptr : IntPtr.Zero;
+					pidlPointers[i++] = (pidl != null) ? pidl.Win32Ptr : IntPtr.Zero;
 				}
 			}
 
 			Object ppvOut = null;
-			this.ShellFolder1.GetUIObjectOf(this.WindowHandle, Fulls.Length, Fulls, ref riid, 0, out ppvOut);
+			this.ShellFolder1.GetUIObjectOf(this.WindowHandle, pidlPointers.Length, pidlPointers, ref riid, 0, out ppvOut);
 			return ppvOut;
 		} // end function
 
