@@ -146,7 +146,7 @@ namespace StyleGuard
         private int FindClosestMatchIndexForLocation(int location, bool preferNext)
         {
             int closestIndex = -1;
-            int closetMatch = int.MaxValue;
+            int closestDistance = int.MaxValue;
 
             int count = (arrMatches != null ? arrMatches.Count : 0);
 
@@ -159,9 +159,9 @@ namespace StyleGuard
                     int startDistance = Math.Abs(cm.AdjustedStart - location);
                     int endDistance = Math.Abs(cm.AdjustedStart + cm.Length - location);
                     int best = Math.Min(startDistance, endDistance);
-                    if (best < closetMatch)
+                    if (best < closestDistance)
                     {
-                        closetMatch = best;
+                        closestDistance = best;
                         closestIndex = index;
                     }
                 }
@@ -451,10 +451,10 @@ namespace StyleGuard
                             var dictNew = Util.GetStyleCollectionProperties(fileString);
                             string origVersion = dictOrig["version"];
                             string newVersion = dictNew["version"];
-                            string fileName = dictOrig["name"];
+                            string collectionName = dictOrig["name"];
 
                             NSAlert alert = new NSAlert();
-                            alert.MessageText = String.Format("Version {0} of {1} already exists. Do you want to overwrite it with version {2}?", origVersion, fileName, newVersion);
+                            alert.MessageText = String.Format("Version {0} of {1} already exists. Do you want to overwrite it with version {2}?", origVersion, collectionName, newVersion);
                             alert.AddButtonWithTitle("Yes");
                             alert.AddButtonWithTitle("No");
                             alert.AlertStyle = NSAlertStyle.Warning;
@@ -527,8 +527,8 @@ namespace StyleGuard
                 UserSettings.Load(true);
                 reloadStyles();
                 HandleViewChange(new NSString("2"));
-                NSString urlTest = (NSString)"true";
-                PerformSelectorOnMainThreadWithObjectWaitUntilDone(ObjectiveCRuntime.Selector("DownloadStyleCollectionList:"), urlTest, false);
+                NSString shouldUpdate = (NSString)"true";
+                PerformSelectorOnMainThreadWithObjectWaitUntilDone(ObjectiveCRuntime.Selector("DownloadStyleCollectionList:"), shouldUpdate, false);
             }
         }
 

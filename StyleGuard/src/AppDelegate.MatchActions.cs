@@ -27,7 +27,7 @@ namespace StyleGuard
 		{
 			int start = mi.AdjustedStart;
 			int end = start + mi.Length;
-			int newv = -1;
+			int appliedIndex = -1;
 			
 			if( 0 != delta )
 			{
@@ -125,9 +125,9 @@ namespace StyleGuard
 			{
 				if( arrMatches[l].AdjustedStart >= start )
 				{
-					if( 0 > newv )
+					if( 0 > appliedIndex )
 					{
-						newv = l;
+						appliedIndex = l;
 					}
 					else if( arrMatches[l].AdjustedStart >= eop )
 					{
@@ -139,10 +139,10 @@ namespace StyleGuard
 					}
 				}
 			}
-			if( 0 <= newv )
+			if( 0 <= appliedIndex )
 			{
 				// Keeps visibleMatchIndex in range; it becomes -1 when no matches are left.
-				arrMatches.RemoveAt( newv );
+				arrMatches.RemoveAt( appliedIndex );
 				if( visibleMatchIndex >= arrMatches.Count )
 				{
 					visibleMatchIndex = arrMatches.Count - 1;
@@ -910,11 +910,11 @@ namespace StyleGuard
 			NSDictionary d = actionInformation;
 			NSURL url = d.ObjectForKey<NSURL>( WebPolicyDelegate.WebActionOriginalURLKey );
 			NSString str = url.AbsoluteString;
-			NSRange item1 = str.RangeOfString( (NSString)"http://" );
-			NSRange item2 = str.RangeOfString( (NSString)"https://" );
+			NSRange httpRange = str.RangeOfString( (NSString)"http://" );
+			NSRange httpsRange = str.RangeOfString( (NSString)"https://" );
 			// Links that open new windows with an http or https address open in the default
 			// browser; other schemes stay in the web view.
-			if( item1.location == 0 || item2.location == 0 )
+			if( httpRange.location == 0 || httpsRange.location == 0 )
 			{
 				listener.Ignore();
 				NSWorkspace.SharedWorkspace.OpenURL( request.URL );

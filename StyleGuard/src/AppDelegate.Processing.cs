@@ -23,7 +23,7 @@ namespace StyleGuard
 		{
 			MatchedItem m = ami.Match;
 			Style s = m.styleRule.ParentStyle;
-			string descr = m.suggestion;
+			string suggestion = m.suggestion;
 			string sDesc = s.FormattedDescription;
 			string collLogo = (string.IsNullOrEmpty(s.ParentCollection.LogoFileRuntime) ? AppDelegate.DEFAULT_STYLE_COLLECTION_LOGO : s.ParentCollection.LogoFileRuntime);
 
@@ -38,31 +38,31 @@ namespace StyleGuard
 			bool isInformational = (m.styleRule.IsInformational || (m.styleRule.Category == RuleCategory.PossibleMisuse && m.text.Equals(m.suggestion)));
 			if (isAlt)
 			{
-				descr = HttpUtility.HtmlEncode(descr);
-				if (descr[0] == ' ')
+				suggestion = HttpUtility.HtmlEncode(suggestion);
+				if (suggestion[0] == ' ')
 				{
-					descr = "&nbsp;" + (descr.Length > 1 ? descr.Substring(1) : string.Empty);
+					suggestion = "&nbsp;" + (suggestion.Length > 1 ? suggestion.Substring(1) : string.Empty);
 				}
 			}
 			else
 			{
-				descr = "Follow usage guideline";
+				suggestion = "Follow usage guideline";
 			}
 			string description = string.Format(StyleGuardSystem.SuggestionTemplate, StyleGuardSystem.DataPath
 				, HttpUtility.HtmlEncode(s.Name)
-				, descr
+				, suggestion
 				, m.styleRule.AdditionalDescription
 				, sDesc
 				, collLogo
 				, (isInformational ? "none" : string.Empty)
-				, (string.IsNullOrEmpty(descr) && string.IsNullOrEmpty(m.styleRule.AdditionalDescription) ? "none" : string.Empty)
+				, (string.IsNullOrEmpty(suggestion) && string.IsNullOrEmpty(m.styleRule.AdditionalDescription) ? "none" : string.Empty)
 				, dataStore.GetStoredValue(STR_DATA_PATH_KEY) + "/Images"
 				, (isMatch ? string.Empty : "none")
 				, (isSuggest ? string.Empty : "none")
 				, (isAssist ? string.Empty : "none")
 				, string.Empty
 				, (isInformational ? string.Empty : "none")
-				, (isInformational || string.IsNullOrEmpty(descr) ? "none" : string.Empty)
+				, (isInformational || string.IsNullOrEmpty(suggestion) ? "none" : string.Empty)
 				, (!appActive ? "opacity:0.4; filter:alpha(opacity=40);" : string.Empty)
 			);
 
@@ -611,10 +611,10 @@ namespace StyleGuard
 							this.refTable.ReloadData();
 							this.indexTable.ReloadData();
 							SafeShowMatchHtml(true); //match, not collection list is important here
-							NSString dnA = new NSString("true");
+							NSString shouldUpdate = new NSString("true");
 							PerformSelectorOnMainThreadWithObjectWaitUntilDone(
 								ObjectiveCRuntime.Selector("DownloadStyleCollectionList:"),
-								dnA,
+								shouldUpdate,
 								false);
 						}
 						catch (Exception ex)

@@ -232,9 +232,9 @@ namespace StyleGuard
 		{
 			// Must use the same Activated filter as NumberOfItemsInComboBox, or index can fall
 			// outside the list. Sorting by name sets the order shown in the combo box.
-			var tmp = UserSettings.AllUserStyleCollections.Where(cc => cc.Activated).OrderBy(ec => ec.Name).Select(ec => ec.Name).ToList();
+			var names = UserSettings.AllUserStyleCollections.Where(cc => cc.Activated).OrderBy(ec => ec.Name).Select(ec => ec.Name).ToList();
 
-			return (NSString)tmp[(int)index];
+			return (NSString)names[(int)index];
 		}
 
 		[ObjectiveCMessage("numberOfItemsInComboBox:")]

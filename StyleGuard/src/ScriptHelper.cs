@@ -197,10 +197,10 @@ rValue", true);
 
         public static int GetDocumentParaCount(AppDelegate app)
         {
-            string wordCount = "-1";
+            string paraCount = "-1";
             try
             {
-                wordCount = app.ExecuteAppleScriptWithStringReturn
+                paraCount = app.ExecuteAppleScriptWithStringReturn
                 (@"" + 
                       "set n to -1" + Environment.NewLine +
                       " try" + Environment.NewLine +
@@ -221,9 +221,9 @@ rValue", true);
                 Console.WriteLine("[ERROR] Error in AppleScript: unable to fetch Word document paragraph count. " + ex.Message);
             }
 
-            int iWc = -1;
-            int.TryParse(wordCount, out iWc);
-            return iWc;
+            int iPc = -1;
+            int.TryParse(paraCount, out iPc);
+            return iPc;
         }
 
         public static bool IsDocumentProtected(AppDelegate app)
@@ -281,9 +281,9 @@ rValue", true);
                 Console.WriteLine("[ERROR] Error in AppleScript: unable to fetch Word document character-count. " + ex.Message);
             }
 
-            int iWc = -1;
-            int.TryParse(charCount, out iWc);
-            return iWc;
+            int iCc = -1;
+            int.TryParse(charCount, out iCc);
+            return iCc;
         }
 
         /// <summary>
@@ -1101,17 +1101,17 @@ tell application ""Microsoft Word""
         public static string ChooseFolder(AppDelegate app)
         {
             string theScript = @"choose folder";
-            string theFilePath = string.Empty;
+            string theFolderPath = string.Empty;
             try
             {
-                theFilePath = app.ExecuteAppleScriptWithStringReturn(theScript, true);
+                theFolderPath = app.ExecuteAppleScriptWithStringReturn(theScript, true);
             }
             catch (Exception ex)
             {
                 Console.WriteLine("[ERROR] Error in AppleScript: unable to select word range in Word document. " + ex.Message);
             }
 
-            return theFilePath;
+            return theFolderPath;
         }
 
         /// <summary>
@@ -1292,9 +1292,9 @@ tell application ""Microsoft Word""
 
         /// <summary>
         /// Returns tracked deletions as start/end pairs, sorted by start. Paragraph numbers listed
-        /// in deletionList (comma separated, 1-based) are skipped.
+        /// in paraIgnoreList (comma separated, 1-based) are skipped.
         /// </summary>
-        public static IList<DeletionObject> GetDeletions(AppDelegate app, string deletionList)
+        public static IList<DeletionObject> GetDeletions(AppDelegate app, string paraIgnoreList)
         {
             string strDeletions = null;
             // The doubled braces are literal AppleScript list braces around the {0} token. The
@@ -1338,11 +1338,11 @@ listDeletions";
 
             // Only digits, commas and spaces reach the script. Every other character is dropped
             // before the list is spliced into AppleScript source.
-            string safeDeletionList = deletionList == null ? null :
-                new string(deletionList.Where(ch => (ch >= '0' && ch <= '9') || ch == ',' || ch == ' ').ToArray());
+            string safeParaIgnoreList = paraIgnoreList == null ? null :
+                new string(paraIgnoreList.Where(ch => (ch >= '0' && ch <= '9') || ch == ',' || ch == ' ').ToArray());
             // With a null list the token is replaced by an empty string, which gives the empty
             // list {} and so ignores no paragraphs.
-            theScript = theScript.Replace("{0}", safeDeletionList);
+            theScript = theScript.Replace("{0}", safeParaIgnoreList);
 
             try
             {
