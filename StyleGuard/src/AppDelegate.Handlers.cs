@@ -33,23 +33,22 @@ namespace StyleGuard
 
                 if (wordDocActive && docProps >= 0 && !Util.IsDocumentCheckable(docProps))
                 {
-                    int jb = docProps;
                     string reason;
                     string fix;
 
-                    if ((jb & 1) > 0)
+                    if ((docProps & 1) > 0)
                     {
                         reason = "Current document is <i>protected</i>";
                         fix = "On the <i>Tools</i> menu, click <i>Unprotect Document</i>.";
                     }
-                    else if ((jb & 12) > 0)
+                    else if ((docProps & 12) > 0)
                     {
                         reason = "Current document is not set to <i>Final Showing Markup</i>";
                         fix = "On the <i>Review tab</i>, under <i>Tracking</i>, select <i>Final Showing Markup</i>.";
                     }
                     else
                     {
-                        reason = String.Format("Current document has unknown properties ({0})", jb);
+                        reason = String.Format("Current document has unknown properties ({0})", docProps);
                         fix = "Please email error to <i>support@product.example</i>.";
                     }
 

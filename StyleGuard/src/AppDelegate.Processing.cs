@@ -48,7 +48,7 @@ namespace StyleGuard
 			{
 				suggestion = "Follow usage guideline";
 			}
-			string description = string.Format(StyleGuardSystem.SuggestionTemplate, StyleGuardSystem.DataPath
+			return string.Format(StyleGuardSystem.SuggestionTemplate, StyleGuardSystem.DataPath
 				, HttpUtility.HtmlEncode(s.Name)
 				, suggestion
 				, m.styleRule.AdditionalDescription
@@ -65,8 +65,6 @@ namespace StyleGuard
 				, (isInformational || string.IsNullOrEmpty(suggestion) ? "none" : string.Empty)
 				, (!appActive ? "opacity:0.4; filter:alpha(opacity=40);" : string.Empty)
 			);
-
-			return description;
 		}
 
 		#endregion

@@ -50,7 +50,7 @@ namespace StyleGuard
 
         public static bool IsWordDocActive(AppDelegate app)
         {
-            var activeWordDoc = app.ExecuteAppleScriptWithBoolReturn
+            return app.ExecuteAppleScriptWithBoolReturn
             (@"" + 
                   "try" + Environment.NewLine +
                   " tell application \"Microsoft Word\" " + Environment.NewLine +
@@ -60,8 +60,6 @@ namespace StyleGuard
                   " false" + Environment.NewLine +
                   " end try",
                   true);
-
-            return activeWordDoc;
         }
 
         /// <summary>

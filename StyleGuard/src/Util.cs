@@ -63,8 +63,7 @@ namespace StyleGuard
 			// CodeBase is a file URI, so it is converted to a plain file system path before the
 			// directory is taken.
 			string aCodeBase = Assembly.GetExecutingAssembly().GetName().CodeBase;
-			string moduleDirectory = Path.GetDirectoryName(new Uri(aCodeBase).LocalPath);
-			return moduleDirectory;
+			return Path.GetDirectoryName(new Uri(aCodeBase).LocalPath);
 		}
 
 		/// <summary>
