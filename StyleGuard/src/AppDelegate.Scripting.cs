@@ -183,7 +183,7 @@ namespace StyleGuard
 			{
 				// Waits for the view switch to finish before the search is cleared and the table
 				// reloaded, so the table being changed is the visible one.
-				PerformSelectorOnMainThreadWithObjectWaitUntilDone(ObjectiveCRuntime.Selector("HandleViewChange:"), (Id)new NSString("1"), true);
+				PerformSelectorOnMainThreadWithObjectWaitUntilDone(ObjectiveCRuntime.Selector("HandleViewChange:"), new NSString("1"), true);
 				refSearch.StringValue = (NSString)string.Empty;
 				// Clearing the search and re-sorting by name resets the table to the full list
 				// before the row is chosen.
