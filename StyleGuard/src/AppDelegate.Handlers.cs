@@ -36,12 +36,12 @@ namespace StyleGuard
                     string reason;
                     string fix;
 
-                    if ((docProps & 1) > 0)
+                    if ((docProps & (int)Util.docProperty.docPropertyProtected) > 0)
                     {
                         reason = "Current document is <i>protected</i>";
                         fix = "On the <i>Tools</i> menu, click <i>Unprotect Document</i>.";
                     }
-                    else if ((docProps & 12) > 0)
+                    else if ((docProps & (int)Util.docProperty.docPropertyRevisionsProperties) > 0)
                     {
                         reason = "Current document is not set to <i>Final Showing Markup</i>";
                         fix = "On the <i>Review tab</i>, under <i>Tracking</i>, select <i>Final Showing Markup</i>.";

@@ -26,7 +26,7 @@ namespace StyleGuard
 		{
 			// The style mask is forced to zero whatever the caller passes, so the window is always
 			// borderless with no title bar.
-			base.SendMessageSuper(AppWindowClass, "initWithContentRect:styleMask:backing:defer:", new object[] {aContentRect, (NSWindowStyleMask)0, aBufferingType, aDeferCreation});
+			base.SendMessageSuper(AppWindowClass, "initWithContentRect:styleMask:backing:defer:", new object[] {aContentRect, NSWindowStyleMask.NSWindowStyleMaskBorderless, aBufferingType, aDeferCreation});
 
 			// Non-opaque plus a clear background lets the frame view's image, including any
 			// transparent parts, show the desktop behind.
