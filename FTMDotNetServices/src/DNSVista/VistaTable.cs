@@ -710,11 +710,11 @@ namespace DNSVista
                 unchecked {
                     // Reinterpreted as unsigned so the shift does not drag the sign bit into the
                     // day count.
-                    UInt32 absolutVal = (UInt32)value;
+                    UInt32 unsignedValue = (UInt32)value;
     
-                    int days = (int)((absolutVal & 0xFFFFF000) >> 12);
+                    int days = (int)((unsignedValue & 0xFFFFF000) >> 12);
                     // Twelve bits hold up to 4095, which covers the 1439 minutes in a day.
-                    int minutes = (int)(absolutVal & 0x00000FFF);
+                    int minutes = (int)(unsignedValue & 0x00000FFF);
 
                     TimeSpan span = new TimeSpan(days, 0, minutes, 0);
 
@@ -822,9 +822,9 @@ namespace DNSVista
         }
 
         static DateTime DateTimeFromNSDate(NSDate sourceDate) {
-            // The reference date is 2001-01-01, not 2000-01-01, despite the variable's name. Only
-            // its fractional part is used, to recover milliseconds.
-            double secondsSince2000 = sourceDate.TimeIntervalSinceReferenceDate;
+            // The reference date is 2001-01-01. Only the fractional part of the interval is used,
+            // to recover milliseconds.
+            double secondsSinceReferenceDate = sourceDate.TimeIntervalSinceReferenceDate;
             NSCalendar calendar = new NSCalendar(NSLocale.NSGregorianCalendar);
             // The calendar fields come from the Gregorian calendar in its default time zone.
             // Seconds are kept, and milliseconds are added from the interval.
@@ -834,7 +834,7 @@ namespace DNSVista
                 NSCalendarUnit.NSMinuteCalendarUnit | NSCalendarUnit.NSSecondCalendarUnit), sourceDate);
             // Floor keeps the fraction in the range [0, 1), so 12.345 seconds gives 345
             // milliseconds.
-            int millesecond = (int)Math.Abs((secondsSince2000 - Math.Floor(secondsSince2000)) * 1000.0);
+            int millesecond = (int)Math.Abs((secondsSinceReferenceDate - Math.Floor(secondsSinceReferenceDate)) * 1000.0);
         
             DateTime sourceDateTime = new DateTime((int)components.Year, (int)components.Month, (int)components.Day,
                 (int)components.Hour, (int)components.Minute, (int)components.Second , millesecond);
