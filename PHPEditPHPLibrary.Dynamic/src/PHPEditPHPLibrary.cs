@@ -35,11 +35,11 @@ namespace PHP.Dynamic
 						// The timeout is the second script argument, converted by the runtime's
 						// integer rules, so a non-numeric value becomes a number rather than
 						// failing.
-						int seconds = Core.Convert.ObjectToInteger(stack.PeekValueUnchecked(2));
+						int timeout = Core.Convert.ObjectToInteger(stack.PeekValueUnchecked(2));
 						stack.RemoveFrame();
 						// Only the timed form returns the lock call's result to the script; the
 						// untimed form always returns null.
-						return PHP.Library.PHPFunctions.PHPLock(var, seconds);
+						return PHP.Library.PHPFunctions.PHPLock(var, timeout);
 					}
 				default:
 					// Any other argument count reports the runtime's standard error and returns
@@ -86,9 +86,9 @@ namespace PHP.Dynamic
 				case 2:
 					{
 						object var = stack.PeekValueUnchecked(1);
-						int seconds = Core.Convert.ObjectToInteger(stack.PeekValueUnchecked(2));
+						int timeout = Core.Convert.ObjectToInteger(stack.PeekValueUnchecked(2));
 						stack.RemoveFrame();
-						return PHP.Library.PHPFunctions.PHPLockRead(var, seconds);
+						return PHP.Library.PHPFunctions.PHPLockRead(var, timeout);
 					}
 				default:
 					PhpException.InvalidArgumentCount(null, "lock_read"); return null;
@@ -133,9 +133,9 @@ namespace PHP.Dynamic
 				case 2:
 					{
 						object var = stack.PeekValueUnchecked(1);
-						int seconds = Core.Convert.ObjectToInteger(stack.PeekValueUnchecked(2));
+						int timeout = Core.Convert.ObjectToInteger(stack.PeekValueUnchecked(2));
 						stack.RemoveFrame();
-						return PHP.Library.PHPFunctions.PHPLockWrite(var, seconds);
+						return PHP.Library.PHPFunctions.PHPLockWrite(var, timeout);
 					}
 				default:
 					PhpException.InvalidArgumentCount(null, "lock_write"); return null;
