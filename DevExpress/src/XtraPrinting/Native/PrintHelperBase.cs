@@ -99,7 +99,7 @@ namespace DevExpress.XtraPrinting.Native {
             if(pageSettings == null)
                 return false;
             try {
-                PaperSize ps = pageSettings.PaperSize;
+                PaperSize paperSize = pageSettings.PaperSize;
             }
             catch {
                 return false;
