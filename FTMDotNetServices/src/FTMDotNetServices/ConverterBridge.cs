@@ -52,12 +52,12 @@ namespace FTMDotNetServices
 				DateTime dateTime = DateTime.FromBinary (thisLong);
 
 				NSDateComponents components = new NSDateComponents ();
-				components.Year = (int)dateTime.Year;
-				components.Month = (int)dateTime.Month;
-				components.Day = (int)dateTime.Day;
-				components.Hour = (int)dateTime.Hour;
-				components.Minute = (int)dateTime.Minute;
-				components.Second = (int)dateTime.Second;
+				components.Year = dateTime.Year;
+				components.Month = dateTime.Month;
+				components.Day = dateTime.Day;
+				components.Hour = dateTime.Hour;
+				components.Minute = dateTime.Minute;
+				components.Second = dateTime.Second;
 
 				//Special Fix to resolve Millisecond issue :
 				// BinaryDateTime contains millisecond info which are not copied in Mono code
