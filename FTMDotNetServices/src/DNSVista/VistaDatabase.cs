@@ -126,9 +126,7 @@ namespace DNSVista
 		[ObjectiveCMessage("isOpen")]
 		public bool IsOpen ()
 		{
-			bool result = false;
-			result = (_vista != null && !_vista.IsClosed);
-			return result;
+			return (_vista != null && !_vista.IsClosed);
 		}
 
 		[ObjectiveCMessage("containsTable:")]

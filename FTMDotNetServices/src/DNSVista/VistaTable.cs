@@ -121,13 +121,7 @@ namespace DNSVista
 			        foreach (VistaColumnDescription c in _schema) {
                         tblSchema.AddColumn(c._name, c._type, c._maxLen, kDefaultCodePage);
                         // Every column except one named exactly "ID" is created as nullable.
-                        bool b1 = c._name != "ID";
-                        bool b2 = false;
-                        bool b3 = false;
-                        bool b4 = false;
-                        string s5 = null;
-                        string s6 = null;
-                        tblSchema.DefineColumnAttributes(c._name, b1, b2, b3, b4, s5, s6);
+                        tblSchema.DefineColumnAttributes(c._name, c._name != "ID", false, false, false, null, null);
                     }
                     // Column attributes must be defined before this call, since the table is built
                     // from the schema as it stands.
