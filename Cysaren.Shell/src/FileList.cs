@@ -330,6 +330,15 @@ namespace Cysaren.Shell
             // are in.
             m_PreserveSortColumn = SortColumn;
 
+            // A search still running is cancelled, and its worker's reports no longer reach this
+            // list, so they cannot take from or clear the new searcher's queue.
+            if (m_FileSearcher != null)
+            {
+                m_FileSearcher.Cancel();
+                m_FileSearcher.Worker.ProgressChanged -= WorkerSearchProgressChanged;
+                m_FileSearcher.Worker.RunWorkerCompleted -= WorkerSearchCompleted;
+            }
+
             BackgroundWorker worker = new BackgroundWorker
                                           {
                                               WorkerReportsProgress = true,

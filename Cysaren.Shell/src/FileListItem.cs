@@ -51,7 +51,7 @@ namespace Cysaren.Shell
 				}
 
 				// ImageIndex isn't part of SubItems
-				ImageIndex = shellBrowser.IsFolder ? SystemImageListHelper.GetFolderIconNumber(false, (fileList.View == View.Details || fileList.View == View.List) ? SystemImageListSize.SmallIcons : SystemImageListSize.LargeIcons) : SystemImageListHelper.GetFileDefaultIconNumber();
+				ImageIndex = shellBrowser.IsFolder ? SystemImageListHelper.GetFolderIconNumber(false, (fileList != null && (fileList.View == View.Details || fileList.View == View.List)) ? SystemImageListSize.SmallIcons : SystemImageListSize.LargeIcons) : SystemImageListHelper.GetFileDefaultIconNumber();
 				if (fileList != null && fileList.ShowOverlayIcons) OverlayImage = shellBrowser.GetOverlayIndex();
 			}
 			ColumnInfoAvailable = true;
@@ -108,13 +108,13 @@ namespace Cysaren.Shell
 					// we need the ShowOverlayIcons and other information
 					FileList fileList = listView as FileList;
 
-					ImageList thumbnailImages = fileList.m_ThumbnailImages;
-					ImageList smallImages = fileList.m_SmallImages;
-					SystemImageListHelper largeImages = fileList.m_LargeImages;
+					ImageList thumbnailImages = fileList != null ? fileList.m_ThumbnailImages : null;
+					ImageList smallImages = fileList != null ? fileList.m_SmallImages : null;
+					SystemImageListHelper largeImages = fileList != null ? fileList.m_LargeImages : null;
 
 					int iconNumber = shellBrowser.IconNumber;
 
-					if (fileList.Thumbnails)
+					if (fileList != null && fileList.Thumbnails)
 					{
 						Bitmap bitmap = largeImages.GetIconAsBitmap(iconNumber, thumbnailImages.ImageSize, fileList.ThumbnailBorderColor, fileList.ShowExtraLargeIcons);
 						// This call uses Invoke, not BeginInvoke, because shellBrowser is disposed
@@ -126,10 +126,10 @@ namespace Cysaren.Shell
 
 					if (fileList != null)
 					{
-						if (fileList.ShowColorCompressed != Color.Empty && shellBrowser.IsCompressed()) ForeColor = fileList.ShowColorCompressed;
+						if (fileList.ShowColorCompressed != Color.Empty && shellBrowser.IsCompressed()) InvokeSetForeColor(fileList.ShowColorCompressed);
 						// Encrypted is checked after compressed, so its colour wins when both
 						// apply.
-						if (fileList.ShowColorEncrypted != Color.Empty && shellBrowser.IsEncrypted()) ForeColor = fileList.ShowColorEncrypted;
+						if (fileList.ShowColorEncrypted != Color.Empty && shellBrowser.IsEncrypted()) InvokeSetForeColor(fileList.ShowColorEncrypted);
 						// Ghosted or hidden items get the same greyed style as cut items.
 						if (fileList.ShowOverlayIcons && shellBrowser.HasAttributes(SFGAOF.SFGAO_GHOSTED | SFGAOF.SFGAO_HIDDEN)) InvokeSetCut(true);
 					}

@@ -38,6 +38,11 @@ namespace Cysaren.Shell.Utils
             m_Worker.DoWork += Search;
         }
 
+        public BackgroundWorker Worker
+        {
+            get { return m_Worker; }
+        }
+
         public void Start()
         {
             m_Worker.RunWorkerAsync();

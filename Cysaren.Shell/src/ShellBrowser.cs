@@ -1310,7 +1310,7 @@ namespace Cysaren.Shell {
 						// is parsed relative to it.
 						if ( this.MultiObjects[lIndex].IndexOf(":")>0 && !PathCollection.IsDrive(this.MultiObjects[lIndex]))  {
 							this.Folder = PathCollection.IncludeTrailingPathDelimiter(Path.GetPathRoot(this.MultiObjects[lIndex]));
-							pidls[lIndex] = new ItemIdList(ShellFolder1, this.MultiObjects[lIndex].Substring(this.Folder.Length+1));
+							pidls[lIndex] = new ItemIdList(ShellFolder1, this.MultiObjects[lIndex].Substring(this.Folder.Length));
 						} else {
 							pidls[lIndex] = new ItemIdList(ShellFolder1, this.MultiObjects[lIndex]);
 						}
@@ -1469,6 +1469,8 @@ namespace Cysaren.Shell {
 				if ( max > 0 && i >= max ) { break; }
 			} // end for
 
+			// Every entry returned is a copy, so the copied block is freed.
+			Marshal.FreeHGlobal(pidlLocation);
 			return ItemIdLists;
 		} // end function
 
@@ -1744,7 +1746,7 @@ namespace Cysaren.Shell {
 			IExtractImage lIExtractImage = this.GetUIObject( ShellApi.IID_IExtractImage ) as IExtractImage;
 			Image lImage = this.GetThumbnailBitmap( p_Size, lIExtractImage, this.GetIThumbnailProvider() );
 
-			return new Bitmap(lImage);
+			return lImage == null ? null : new Bitmap(lImage);
 		}
 
 		private IThumbnailProvider GetIThumbnailProvider() {
@@ -1820,7 +1822,7 @@ namespace Cysaren.Shell {
 
 			SIZE rgSize = new SIZE();
 			// A size of zero or less falls back to 64 by 64.
-			if (p_Size.Width > 0 && p_Size.Height > 0) { rgSize.cx = p_Size.Width; rgSize.cy = p_Size.Height; } else { rgSize.cx = 64; rgSize.cy = 64; }
+			if (p_Size.Width > 0 && p_Size.Height > 0) { rgSize.cx = p_Size.Width; rgSize.cy = p_Size.Height; } else { rgSize.cx = 64; rgSize.cy = 64; p_Size = new Size(64, 64); }
 
 			StringBuilder PathBuffer = new StringBuilder(260);
 

@@ -144,6 +144,9 @@ namespace Cysaren.Shell
 		/// </summary>
 		private void SetCut(bool cut) { Cut = cut; }
 
+		/// <summary>Sets the text colour of the item, requested for example via a delegate and an invoked call to the ListView</summary>
+		private void SetForeColor(Color color) { ForeColor = color; }
+
 		/// <summary>
 		/// Invokes the SetImageIndex method on the parent ListView via a delegate
 		/// </summary>
@@ -180,6 +183,17 @@ namespace Cysaren.Shell
 			if (!control.IsHandleCreated) return; // we dont request it 
 			control.BeginInvoke(new SetCutDelegate(SetCut), new object[] { cut });
 		}
+
+		/// <summary>
+		/// Invokes the SetForeColor method on the parent ListView via a delegate
+		/// </summary>
+		protected void InvokeSetForeColor(Color color)
+		{
+			ListView control = ListView;
+			// On the list's own thread, or before it has a handle, the colour is set directly.
+			if (control == null || !control.InvokeRequired) SetForeColor(color);
+			else control.BeginInvoke(new SetForeColorDelegate(SetForeColor), new object[] { color });
+		}
 		#endregion
 
 		#region Delegates
@@ -188,6 +202,7 @@ namespace Cysaren.Shell
 		/// </summary>
 		private delegate void SetImageIndexDelegate(int imageIndex);
 		private delegate void SetCutDelegate(bool cut);
+		private delegate void SetForeColorDelegate(Color color);
 		#endregion
 
 		/// <summary>

@@ -458,11 +458,11 @@ namespace Cysaren.Shell
 						// When an item is both compressed and encrypted, the encrypted colour wins
 						// because it is set last.
 						if(shellBrowser.IsCompressed() && aShellListView.ShowColorCompressed != Color.Empty) {
-							this.ForeColor = aShellListView.ShowColorCompressed;
+							InvokeSetForeColor(aShellListView.ShowColorCompressed);
 						}
 
 						if(shellBrowser.IsEncrypted() && aShellListView.ShowColorEncrypted != Color.Empty) {
-							this.ForeColor = aShellListView.ShowColorEncrypted;
+							InvokeSetForeColor(aShellListView.ShowColorEncrypted);
 						}
 
 						if(aShellListView.ShowOverlayIcons && shellBrowser.HasAttributes(SFGAOF.SFGAO_GHOSTED | SFGAOF.SFGAO_HIDDEN)) {

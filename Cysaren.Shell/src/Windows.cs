@@ -432,7 +432,7 @@ namespace Cysaren.Shell
             [MarshalAs(UnmanagedType.Interface)] out object ppv);
 
         [PreserveSig()]
-        void GetParent(out IShellItem ppsi);
+        void GetParent(out IShellItemNative ppsi);
 
         [PreserveSig()]
         void GetDisplayName(uint sigdnName, out IntPtr ppszName);
@@ -441,7 +441,7 @@ namespace Cysaren.Shell
         void GetAttributes(uint sfgaoMask, out uint psfgaoAttribs);
 
         [PreserveSig()]
-        void Compare(IShellItem psi, uint hint, out int piOrder);
+        void Compare(IShellItemNative psi, uint hint, out int piOrder);
     }
 
     /// <summary>
@@ -632,6 +632,12 @@ namespace Cysaren.Shell
             SHGNO uFlags,
             out IntPtr ppidlOut);
 
+        // Gets an identifier that can be used to invoke the Windows Search engine 
+        // (WSE) with the specified folder. 
+        // Return value: if the method succeeds, S_OK. Otherwise, an error code
+        [PreserveSig()]
+        int GetDefaultSearchGUID(ref System.Guid lpGUID);
+
         // Retrieves an enumerator object that can be used to search the Shell 
         // namespace. This method is not currently implemented.
         // Return value: error code. always E_NOTIMPL.
@@ -651,28 +657,20 @@ namespace Cysaren.Shell
         [PreserveSig()]
         int GetDefaultColumn(
             int dwReserved, // must be 0
-            uint pSort,
+            ref uint pSort,
             ref uint pDisplay);
-
-        /// <summary>
-        /// Keeps its vtable position so GetDefaultColumnState and the methods after it land on the
-        /// right slots.
-        /// </summary>
-        [PreserveSig()]
-        void F3();
-
 
         [PreserveSig()]
         int GetDefaultColumnState(
             [In] int iColumn,
             out SHCOLSTATE pcsFlags);
 
-
-        // Gets an identifier that can be used to invoke the Windows Search engine 
-        // (WSE) with the specified folder. 
-        // Return value: if the method succeeds, S_OK. Otherwise, an error code
+        /// <summary>
+        /// Holds the vtable slot of GetDetailsEx so GetDetailsOf lands on the right slot.
+        /// </summary>
         [PreserveSig()]
-        int GetDefaultSearchGUID(ref System.Guid lpGUID);
+        void F3();
+
 
         // Gets detailed information about the specified item's column heading or about a 
         // particular field in the item itself

@@ -142,6 +142,24 @@ namespace Cysaren.Shell.Tests
         }
 
         [Fact]
+        public void ANewSearchReplacesOneThatHasNotEnded()
+        {
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            try
+            {
+                m_List.Search(m_Tree["sub"]);
+                m_List.SearchCancel();
+                Assert.Equal(new[] { "a.txt", "b.log", "sub", "sub/c.txt", "sub/deep", "sub/deep/d.TXT" }, Search(m_Tree.Root));
+                Assert.False(m_Completed.Cancelled);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
+        }
+
+        [Fact]
         public void AnEstimatedSearchReportsThePercentageDone()
         {
             var percentages = new System.Collections.Generic.List<int>();
