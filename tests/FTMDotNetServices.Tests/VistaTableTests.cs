@@ -90,6 +90,20 @@ public class VistaTableTests : HostTest
     }
 
     [Fact]
+    public void AnIdScanThatFailsGivesNoIdInUse()
+    {
+        var notes = CreateTable(_database, "Notes", ("Number", VistaDBType.Int, 0), ("Text", VistaDBType.NVarChar, 20));
+        notes.SendMessage<bool>("insert");
+        notes.SendMessage("putInt32:toFieldAtIndex:", 1, 0);
+        Assert.True(notes.SendMessage<bool>("post"));
+        Assert.Equal(2L, notes.SendMessage<long>("idForTable"));
+        notes.SendMessage<bool>("insert");
+        notes.SendMessage("putString:toFieldAtIndex:", (NSString)"no number", 1);
+        Assert.True(notes.SendMessage<bool>("post"));
+        Assert.Equal(0L, notes.SendMessage<long>("idForTable"));
+    }
+
+    [Fact]
     public void FieldsReadBackAsTheirTypes()
     {
         var photo = new NSData([1, 2, 3], 3);

@@ -207,6 +207,8 @@ namespace DNSVista
                 freeID += 1;
             } catch (Exception e) {
                 FTMDotNetServices.DNSLogger.Log(" Exception: {0}", e.Message);
+                // 0 reports the failure: a found ID is at least 1, and a partial scan may give one in use.
+                freeID = 0;
             }
 
             return freeID;
