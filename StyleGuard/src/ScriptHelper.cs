@@ -897,7 +897,7 @@ tell application ""Microsoft Word""
 
             int end = start + length;
             string addBookmarkScript = string.Format(@"tell application ""Microsoft Word""
- if (exists of active document) then
+ if (exists active document) then
  if not ((exists bookmark ""{0}"" of active document) and start of bookmark of bookmark ""{0}"" of active document = {1} and  end of bookmark of bookmark ""{0}"" of active document = {2})
  make new bookmark at active document with properties {{name:""{0}"", start of bookmark:{1}, end of bookmark:{2}}}
  end if

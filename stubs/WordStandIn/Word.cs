@@ -174,7 +174,7 @@ namespace WordStandIn
 					g => Show("comments", IsTrue(g[1]), v => d.ShowComments = v)),
 				(Form("if (exists active document) then select bookmark {s} of active document end if"),
 					g => SelectBookmark(Literal(g[1]))),
-				(Form("if (exists of active document) then if not ((exists bookmark {s} of active document) and start of bookmark of bookmark {s} of active document = {n} "
+				(Form("if (exists active document) then if not ((exists bookmark {s} of active document) and start of bookmark of bookmark {s} of active document = {n} "
 					+ "and end of bookmark of bookmark {s} of active document = {n}) make new bookmark at active document "
 					+ "with properties {name:{s}, start of bookmark:{n}, end of bookmark:{n}} end if end if"),
 					g => d != null && d.Bookmarks.TryGetValue(Literal(g[1]), out var mark) && mark == (Int(g[3]), Int(g[5]))

@@ -53,6 +53,34 @@ public class WordStandInTests : AppTest
         return string.Join(" | ", new[] { before, after }.Select(paras => string.Join(";", paras.Select(p => $"{p.n},{p.s},{p.e},{p.t}"))));
     }
 
+    /// <summary>The app bookmarks a match's range, and Word then selects that range by the bookmark's name.</summary>
+    [Fact]
+    public void AppBookmarksARange()
+    {
+        string folder = Directory.CreateTempSubdirectory("sgword-").FullName;
+        try
+        {
+            string socket = Path.Combine(folder, "word.sock");
+            File.WriteAllText(Path.Combine(folder, "Letter.txt"), "Please utilize the form.\n");
+            using var word = new Word(Path.Combine(folder, "Letter.txt"), socket);
+            word.Start();
+            OnMainThread(nameof(Bookmark), socket);
+            Assert.Null(word.Answer("if (exists active document) then select bookmark \"SG_1\" of active document end if")["error"]);
+            Assert.Equal(7L, (long)word.Answer("if (exists active document) then selection start of selection of active window end if")["result"]!["long"]!);
+        }
+        finally
+        {
+            Directory.Delete(folder, true);
+        }
+    }
+
+    /// <summary>The app's side: "utilize" bookmarked as a match is.</summary>
+    public static string Bookmark()
+    {
+        ScriptHelper.addBookmarkToWord(new AppDelegate(), "SG_1", 7, "utilize".Length);
+        return string.Empty;
+    }
+
     /// <summary>Runs a static method of this class in MainThreadProgram, the app's Word at the socket; its last line printed.</summary>
     private static string OnMainThread(string method, string socket)
     {
